@@ -1,0 +1,49 @@
+namespace LightWaveCLR.Browser
+{
+	using System.Windows.Forms;
+	
+	/// <summary>
+	/// WaveFront の概要の説明です。
+	/// </summary>
+	public class WaveFront : MainForm
+	{
+		LightWave	lw;
+		
+		/// <summary>
+		/// WaveFront クラスの新しいインスタンスを初期化します。
+		/// </summary>
+		public WaveFront(LightWave alw)
+		{
+			lw = alw;
+		}
+	
+		/// <summary>
+		/// WaveFront ダイアログを表示します。
+		/// </summary>
+		/// <returns>DialogResult列挙型にオーバーロードした値</returns>
+		public DialogResult ShowModalDialog()
+		{
+			return ShowModalDialog("LightWave");
+		}
+		
+		/// <summary>
+		/// WaveFront ダイアログを表示します。
+		/// </summary>
+		/// <returns>DialogResult列挙型にオーバーロードした値</returns>
+		public DialogResult ShowModalDialog(string wName)
+		{
+			appMode = MainForm.AppMode.File;
+			buttonOK.Visible = true;
+			this.Text = wName;
+			
+			MemoryLW(lw);
+			
+			// Show returns at once without waiting, so the OK returned below never reflects a
+			// choice the user made in this window.
+			Show();
+
+			return DialogResult.OK;
+		}
+		
+	}
+}

@@ -1,0 +1,731 @@
+namespace WaveFront
+{
+    using System;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Windows.Forms;
+    using WaveFieldLib;
+    using System.Runtime.ExceptionServices;
+
+    public class FormPlaneWave : Form
+    {
+        public unsafe FieldParam* wf;
+        public double angleX = 0.0;
+        public double angleY = 0.0;
+
+        private FormChangeParam formChangeParam;
+        private unsafe Vector* norm;
+
+        private Label label7;
+        private Label label8;
+
+        private NumericUpDown nudNormY;
+        private Label label9;
+        private NumericUpDown nudNormZ;
+        private NumericUpDown nudNormX;
+        private ComboBox listFreqUnitX;
+        private NumericUpDown nudFreqX;
+        private Label label3;
+        private ComboBox listFreqUnitY;
+        private NumericUpDown nudFreqY;
+        private Label label4;
+        private NumericUpDown nudPhase;
+        private ComboBox listPhaseUnit;
+        private Label label5;
+        private AngleUnits prevX;
+        private AngleUnits prevY;
+        private AngleUnits prevPhase;
+        private TabControl tabDirection;
+        private TabPage tabAngle;
+        private TabPage tabVector;
+        private TabPage tabFrequency;
+        private Button buttonOK;
+        private Button buttonCancel;
+        private Button buttonParam;
+        private Label label1;
+        private NumericUpDown nudAngleX;
+        private Label label2;
+        private ComboBox listAngleUnitX;
+        private NumericUpDown nudAngleY;
+        private ComboBox listAngleUnitY;
+        private Container components;
+
+        /// <summary>
+        /// If any step of construction throws, the catch disposes the partly built form and
+        /// rethrows, so no half-initialised window is left behind.
+        /// </summary>
+        public unsafe FormPlaneWave()
+        {
+            
+            try
+            {
+                this.InitializeComponent();
+                // The previous units must be set before SelectedIndex is assigned below. That
+                // assignment raises SelectedIndexChanged, and the handler converts the value from
+                // the stored previous unit.
+                this.prevPhase = AngleUnits.deg;
+                this.prevY = AngleUnits.deg;
+                this.prevX = AngleUnits.deg;
+                this.listAngleUnitX.SelectedIndex = 0;
+                this.listAngleUnitY.SelectedIndex = 0;
+                this.listPhaseUnit.SelectedIndex = 0;
+                this.nudAngleX.Value = 0M;
+                this.nudAngleY.Value = 0M;
+                this.nudPhase.Value = 0M;
+                this.formChangeParam = new FormChangeParam();
+                this.formChangeParam.NormalVectorEnabled = false;
+
+                // Allocates 24 bytes, room for three doubles, for the native direction vector. The
+                // vector starts as (0, 0, 1), which points along Z.
+                Vector* vectorPtr = (Vector*) Module1.@new(24UL);
+                bool constructed = false;
+                try
+                {
+                    this.norm = (vectorPtr != null) ? Module1.InitVector(vectorPtr, 0.0, 0.0, 1.0) : null;
+                    constructed = true;
+                }
+                finally
+                {
+                    // The memory is released here only if InitVector threw. Once construction
+                    // succeeds, the form owns norm.
+                    if (!constructed)
+                    {
+                        Module1.delete(vectorPtr);
+                    }
+                }
+                // Setting these values raises the ValueChanged handlers, which normalise norm and
+                // write back the other components.
+                this.nudNormX.Value = (decimal) this.norm->get_X();
+                this.nudNormY.Value = (decimal) this.norm->get_Y();
+                this.nudNormZ.Value = (decimal) this.norm->get_Z();
+                this.listFreqUnitX.SelectedIndex = 0;
+                this.listFreqUnitY.SelectedIndex = 0;
+                this.nudFreqX.Value = 0M;
+                this.nudFreqY.Value = 0M;
+            }
+            catch
+            {
+                base.Dispose(true);
+                throw;
+            }
+        }
+
+        private void DisposeComponents()
+        {
+            if (this.components != null)
+            {
+                this.components.Dispose();
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            tabDirection = new TabControl();
+            tabAngle = new TabPage();
+            listAngleUnitY = new ComboBox();
+            nudAngleY = new NumericUpDown();
+            label2 = new Label();
+            listAngleUnitX = new ComboBox();
+            nudAngleX = new NumericUpDown();
+            label1 = new Label();
+            tabVector = new TabPage();
+            label7 = new Label();
+            label8 = new Label();
+            nudNormY = new NumericUpDown();
+            label9 = new Label();
+            nudNormZ = new NumericUpDown();
+            nudNormX = new NumericUpDown();
+            tabFrequency = new TabPage();
+            listFreqUnitY = new ComboBox();
+            nudFreqY = new NumericUpDown();
+            listFreqUnitX = new ComboBox();
+            label4 = new Label();
+            nudFreqX = new NumericUpDown();
+            label3 = new Label();
+            buttonOK = new Button();
+            buttonCancel = new Button();
+            buttonParam = new Button();
+            nudPhase = new NumericUpDown();
+            listPhaseUnit = new ComboBox();
+            label5 = new Label();
+            tabDirection.SuspendLayout();
+            tabAngle.SuspendLayout();
+            nudAngleY.BeginInit();
+            nudAngleX.BeginInit();
+            tabVector.SuspendLayout();
+            nudNormY.BeginInit();
+            nudNormZ.BeginInit();
+            nudNormX.BeginInit();
+            tabFrequency.SuspendLayout();
+            nudFreqY.BeginInit();
+            nudFreqX.BeginInit();
+            nudPhase.BeginInit();
+            base.SuspendLayout();
+            tabDirection.Controls.Add(tabAngle);
+            tabDirection.Controls.Add(tabVector);
+            tabDirection.Controls.Add(tabFrequency);
+            Point location = new Point(20, 15);
+            tabDirection.Location = location;
+            tabDirection.Name = "tabDirection";
+            tabDirection.SelectedIndex = 0;
+            tabDirection.ShowToolTips = true;
+            Size size = new Size(0xcd, 0x7e);
+            tabDirection.Size = size;
+            tabDirection.TabIndex = 0;
+            tabAngle.Controls.Add(listAngleUnitY);
+            tabAngle.Controls.Add(nudAngleY);
+            tabAngle.Controls.Add(label2);
+            tabAngle.Controls.Add(listAngleUnitX);
+            tabAngle.Controls.Add(nudAngleX);
+            tabAngle.Controls.Add(label1);
+            location = new Point(4, 0x16);
+            tabAngle.Location = location;
+            tabAngle.Name = "tabAngle";
+            tabAngle.Padding = new Padding(3);
+            size = new Size(0xc5, 100);
+            tabAngle.Size = size;
+            tabAngle.TabIndex = 0;
+            tabAngle.Text = "入射角";
+            tabAngle.ToolTipText = "このフィールド(サンプリング窓)に入射する平面波の入射角を指定します";
+            tabAngle.UseVisualStyleBackColor = true;
+            listAngleUnitY.FormattingEnabled = true;
+            listAngleUnitY.Items.AddRange(new object[] { "deg", "rad", "π (rad)" });
+            location = new Point(0x76, 0x2f);
+            listAngleUnitY.Location = location;
+            listAngleUnitY.MaxDropDownItems = 3;
+            listAngleUnitY.Name = "listAngleUnitY";
+            size = new Size(60, 20);
+            listAngleUnitY.Size = size;
+            listAngleUnitY.TabIndex = 6;
+            listAngleUnitY.SelectedIndexChanged += new EventHandler(listAngleUnitY_SelectedIndexChanged);
+            nudAngleY.DecimalPlaces = 1;
+            nudAngleY.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            int[] bits = new int[4];
+            bits[0] = 5;
+            decimal num = new decimal(bits);
+            nudAngleY.Increment = num;
+            location = new Point(0x34, 0x30);
+            nudAngleY.Location = location;
+            bits = new int[4];
+            bits[0] = 180;
+            num = new decimal(bits);
+            nudAngleY.Maximum = num;
+            bits = new int[] { 0xb4, 0, 0, -2147483648 };
+            decimal num1 = new decimal(bits);
+            nudAngleY.Minimum = num1;
+            nudAngleY.Name = "nudAngleY";
+            size = new Size(60, 20);
+            nudAngleY.Size = size;
+            nudAngleY.TabIndex = 5;
+            nudAngleY.TextAlign = HorizontalAlignment.Right;
+            label2.AutoSize = true;
+            location = new Point(10, 0x32);
+            label2.Location = location;
+            label2.Name = "label2";
+            size = new Size(0x24, 12);
+            label2.Size = size;
+            label2.TabIndex = 4;
+            label2.Text = "Y方向";
+            listAngleUnitX.FormattingEnabled = true;
+            listAngleUnitX.Items.AddRange(new object[] { "deg", "rad", "π (rad)" });
+            location = new Point(0x76, 0x10);
+            listAngleUnitX.Location = location;
+            listAngleUnitX.MaxDropDownItems = 3;
+            listAngleUnitX.Name = "listAngleUnitX";
+            size = new Size(60, 20);
+            listAngleUnitX.Size = size;
+            listAngleUnitX.TabIndex = 3;
+            listAngleUnitX.SelectedIndexChanged += new EventHandler(listAngleUnitX_SelectedIndexChanged);
+            nudAngleX.DecimalPlaces = 1;
+            nudAngleX.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            bits = new int[4];
+            bits[0] = 5;
+            num = new decimal(bits);
+            nudAngleX.Increment = num;
+            location = new Point(0x34, 0x11);
+            nudAngleX.Location = location;
+            bits = new int[4];
+            bits[0] = 180;
+            num = new decimal(bits);
+            nudAngleX.Maximum = num;
+            bits = new int[] { 0xb4, 0, 0, -2147483648 };
+            num = new decimal(bits);
+            nudAngleX.Minimum = num;
+            nudAngleX.Name = "nudAngleX";
+            size = new Size(60, 20);
+            nudAngleX.Size = size;
+            nudAngleX.TabIndex = 1;
+            nudAngleX.TextAlign = HorizontalAlignment.Right;
+            label1.AutoSize = true;
+            location = new Point(10, 0x13);
+            label1.Location = location;
+            label1.Name = "label1";
+            size = new Size(0x24, 12);
+            label1.Size = size;
+            label1.TabIndex = 0;
+            label1.Text = "X方向";
+            label1.Click += new EventHandler(label1_Click);
+            tabVector.Controls.Add(label7);
+            tabVector.Controls.Add(label8);
+            tabVector.Controls.Add(nudNormY);
+            tabVector.Controls.Add(label9);
+            tabVector.Controls.Add(nudNormZ);
+            tabVector.Controls.Add(nudNormX);
+            location = new Point(4, 0x16);
+            tabVector.Location = location;
+            tabVector.Name = "tabVector";
+            tabVector.Padding = new Padding(3);
+            size = new Size(0xc5, 100);
+            tabVector.Size = size;
+            tabVector.TabIndex = 1;
+            tabVector.Text = "方向ベクトル";
+            tabVector.UseVisualStyleBackColor = true;
+            label7.AutoSize = true;
+            location = new Point(15, 0x10);
+            label7.Location = location;
+            label7.Name = "label7";
+            size = new Size(0x24, 12);
+            label7.Size = size;
+            label7.TabIndex = 0;
+            label7.Text = "X方向";
+            label8.AutoSize = true;
+            location = new Point(15, 0x47);
+            label8.Location = location;
+            label8.Name = "label8";
+            size = new Size(0x24, 12);
+            label8.Size = size;
+            label8.TabIndex = 0;
+            label8.Text = "Z方向";
+            nudNormY.AutoSize = true;
+            nudNormY.DecimalPlaces = 3;
+            nudNormY.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            bits = new int[4];
+            bits[0] = 1;
+            bits[3] = 0x10000;
+            num = new decimal(bits);
+            nudNormY.Increment = num;
+            location = new Point(0x4f, 0x29);
+            nudNormY.Location = location;
+            bits = new int[4];
+            bits[0] = 1;
+            num = new decimal(bits);
+            nudNormY.Maximum = num;
+            bits = new int[4];
+            bits[0] = 1;
+            bits[3] = -2147483648;
+            num = new decimal(bits);
+            nudNormY.Minimum = num;
+            nudNormY.Name = "nudNormY";
+            size = new Size(0x56, 0x15);
+            nudNormY.Size = size;
+            nudNormY.TabIndex = 11;
+            nudNormY.TextAlign = HorizontalAlignment.Right;
+            nudNormY.ThousandsSeparator = true;
+            nudNormY.ValueChanged += new EventHandler(nudNormY_ValueChanged);
+            label9.AutoSize = true;
+            location = new Point(15, 0x2c);
+            label9.Location = location;
+            label9.Name = "label9";
+            size = new Size(0x24, 12);
+            label9.Size = size;
+            label9.TabIndex = 0;
+            label9.Text = "Y方向";
+            nudNormZ.AutoSize = true;
+            nudNormZ.DecimalPlaces = 3;
+            nudNormZ.Enabled = false;
+            nudNormZ.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            bits = new int[4];
+            bits[0] = 1;
+            bits[3] = 0x10000;
+            num = new decimal(bits);
+            nudNormZ.Increment = num;
+            location = new Point(0x4f, 0x44);
+            nudNormZ.Location = location;
+            bits = new int[4];
+            bits[0] = 1;
+            num = new decimal(bits);
+            nudNormZ.Maximum = num;
+            nudNormZ.Name = "nudNormZ";
+            size = new Size(0x56, 0x15);
+            nudNormZ.Size = size;
+            nudNormZ.TabIndex = 11;
+            nudNormZ.TextAlign = HorizontalAlignment.Right;
+            nudNormZ.ThousandsSeparator = true;
+            nudNormZ.ValueChanged += new EventHandler(nudNormZ_ValueChanged);
+            nudNormX.AutoSize = true;
+            nudNormX.DecimalPlaces = 3;
+            nudNormX.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            bits = new int[4];
+            bits[0] = 1;
+            bits[3] = 0x10000;
+            num = new decimal(bits);
+            nudNormX.Increment = num;
+            location = new Point(0x4f, 13);
+            nudNormX.Location = location;
+            bits = new int[4];
+            bits[0] = 10;
+            bits[3] = 0x10000;
+            num = new decimal(bits);
+            nudNormX.Maximum = num;
+            bits = new int[] { 10, 0, 0, -2147418112 };
+            num = new decimal(bits);
+            nudNormX.Minimum = num;
+            nudNormX.Name = "nudNormX";
+            size = new Size(0x56, 0x15);
+            nudNormX.Size = size;
+            nudNormX.TabIndex = 11;
+            nudNormX.TextAlign = HorizontalAlignment.Right;
+            nudNormX.ThousandsSeparator = true;
+            nudNormX.ValueChanged += new EventHandler(nudNormX_ValueChanged);
+            tabFrequency.Controls.Add(listFreqUnitY);
+            tabFrequency.Controls.Add(nudFreqY);
+            tabFrequency.Controls.Add(listFreqUnitX);
+            tabFrequency.Controls.Add(label4);
+            tabFrequency.Controls.Add(nudFreqX);
+            tabFrequency.Controls.Add(label3);
+            location = new Point(4, 0x16);
+            tabFrequency.Location = location;
+            tabFrequency.Name = "tabFrequency";
+            tabFrequency.Padding = new Padding(3);
+            size = new Size(0xc5, 100);
+            tabFrequency.Size = size;
+            tabFrequency.TabIndex = 2;
+            tabFrequency.Text = "空間周波数";
+            tabFrequency.UseVisualStyleBackColor = true;
+            listFreqUnitY.FormattingEnabled = true;
+            listFreqUnitY.Items.AddRange(new object[] { "1/λ", "1/Δy", "1/μm" });
+            location = new Point(0x80, 0x33);
+            listFreqUnitY.Location = location;
+            listFreqUnitY.Name = "listFreqUnitY";
+            size = new Size(0x38, 20);
+            listFreqUnitY.Size = size;
+            listFreqUnitY.TabIndex = 2;
+            nudFreqY.DecimalPlaces = 3;
+            nudFreqY.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            bits = new int[4];
+            bits[0] = 1;
+            bits[3] = 0x10000;
+            num = new decimal(bits);
+            nudFreqY.Increment = num;
+            location = new Point(0x30, 0x34);
+            nudFreqY.Location = location;
+            bits = new int[4];
+            bits[0] = 1;
+            num = new decimal(bits);
+            nudFreqY.Maximum = num;
+            bits = new int[] { 1, 0, 0, -2147483648 };
+            num = new decimal(bits);
+            nudFreqY.Minimum = num;
+            nudFreqY.Name = "nudFreqY";
+            size = new Size(0x4a, 20);
+            nudFreqY.Size = size;
+            nudFreqY.TabIndex = 1;
+            nudFreqY.TextAlign = HorizontalAlignment.Right;
+            listFreqUnitX.FormattingEnabled = true;
+            listFreqUnitX.Items.AddRange(new object[] { "1/λ", "1/Δx", "1/μm" });
+            location = new Point(0x80, 0x10);
+            listFreqUnitX.Location = location;
+            listFreqUnitX.Name = "listFreqUnitX";
+            size = new Size(0x38, 20);
+            listFreqUnitX.Size = size;
+            listFreqUnitX.TabIndex = 2;
+            label4.AutoSize = true;
+            location = new Point(6, 0x36);
+            label4.Location = location;
+            label4.Name = "label4";
+            size = new Size(0x24, 12);
+            label4.Size = size;
+            label4.TabIndex = 0;
+            label4.Text = "Y方向";
+            nudFreqX.DecimalPlaces = 3;
+            nudFreqX.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            bits = new int[4];
+            bits[0] = 1;
+            bits[3] = 0x10000;
+            num = new decimal(bits);
+            nudFreqX.Increment = num;
+            location = new Point(0x30, 0x11);
+            nudFreqX.Location = location;
+            bits = new int[4];
+            bits[0] = 1;
+            num = new decimal(bits);
+            nudFreqX.Maximum = num;
+            bits = new int[] { 1, 0, 0, -2147483648 };
+            num = new decimal(bits);
+            nudFreqX.Minimum = num;
+            nudFreqX.Name = "nudFreqX";
+            size = new Size(0x4a, 20);
+            nudFreqX.Size = size;
+            nudFreqX.TabIndex = 1;
+            nudFreqX.TextAlign = HorizontalAlignment.Right;
+            label3.AutoSize = true;
+            location = new Point(6, 0x13);
+            label3.Location = location;
+            label3.Name = "label3";
+            size = new Size(0x24, 12);
+            label3.Size = size;
+            label3.TabIndex = 0;
+            label3.Text = "X方向";
+            buttonOK.DialogResult = DialogResult.OK;
+            location = new Point(0x87, 0xd8);
+            buttonOK.Location = location;
+            buttonOK.Name = "buttonOK";
+            size = new Size(90, 0x1a);
+            buttonOK.Size = size;
+            buttonOK.TabIndex = 1;
+            buttonOK.Text = "OK";
+            buttonOK.UseVisualStyleBackColor = true;
+            buttonCancel.DialogResult = DialogResult.Cancel;
+            location = new Point(20, 0xd8);
+            buttonCancel.Location = location;
+            buttonCancel.Name = "buttonCancel";
+            size = new Size(90, 0x1a);
+            buttonCancel.Size = size;
+            buttonCancel.TabIndex = 2;
+            buttonCancel.Text = "キャンセル";
+            buttonCancel.UseVisualStyleBackColor = true;
+            location = new Point(20, 0xae);
+            buttonParam.Location = location;
+            buttonParam.Name = "buttonParam";
+            size = new Size(0xcd, 0x18);
+            buttonParam.Size = size;
+            buttonParam.TabIndex = 3;
+            buttonParam.Text = "フィールドパラメータの変更";
+            buttonParam.UseVisualStyleBackColor = true;
+            buttonParam.Click += new EventHandler(buttonParam_Click);
+            nudPhase.DecimalPlaces = 1;
+            nudPhase.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
+            bits = new int[4];
+            bits[0] = 5;
+            num = new decimal(bits);
+            nudPhase.Increment = num;
+            location = new Point(0x4c, 0x94);
+            nudPhase.Location = location;
+            bits = new int[4];
+            bits[0] = 180;
+            num = new decimal(bits);
+            nudPhase.Maximum = num;
+            bits = new int[] { 0xb4, 0, 0, -2147483648 };
+            num = new decimal(bits);
+            nudPhase.Minimum = num;
+            nudPhase.Name = "nudPhase";
+            size = new Size(60, 20);
+            nudPhase.Size = size;
+            nudPhase.TabIndex = 5;
+            nudPhase.TextAlign = HorizontalAlignment.Right;
+            listPhaseUnit.FormattingEnabled = true;
+            listPhaseUnit.Items.AddRange(new object[] { "deg", "rad", "π (rad)" });
+            location = new Point(0x8e, 0x93);
+            listPhaseUnit.Location = location;
+            listPhaseUnit.MaxDropDownItems = 3;
+            listPhaseUnit.Name = "listPhaseUnit";
+            size = new Size(60, 20);
+            listPhaseUnit.Size = size;
+            listPhaseUnit.TabIndex = 6;
+            listPhaseUnit.SelectedIndexChanged += new EventHandler(listPhaseUnit_SelectedIndexChanged);
+            label5.AutoSize = true;
+            location = new Point(0x16, 150);
+            label5.Location = location;
+            label5.Name = "label5";
+            size = new Size(0x35, 12);
+            label5.Size = size;
+            label5.TabIndex = 7;
+            label5.Text = "初期位相";
+            base.AcceptButton = buttonOK;
+            this.AutoScaleDimensions = new SizeF(6f, 12f);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            base.CancelButton = buttonCancel;
+            size = new Size(0xf3, 0x102);
+            base.ClientSize = size;
+            base.ControlBox = false;
+            base.Controls.Add(label5);
+            base.Controls.Add(listPhaseUnit);
+            base.Controls.Add(nudPhase);
+            base.Controls.Add(buttonParam);
+            base.Controls.Add(buttonCancel);
+            base.Controls.Add(buttonOK);
+            base.Controls.Add(tabDirection);
+            base.Name = "FormPlaneWave";
+            base.SizeGripStyle = SizeGripStyle.Hide;
+            this.Text = "平面波";
+            tabDirection.ResumeLayout(false);
+            tabAngle.ResumeLayout(false);
+            tabAngle.PerformLayout();
+            nudAngleY.EndInit();
+            nudAngleX.EndInit();
+            tabVector.ResumeLayout(false);
+            tabVector.PerformLayout();
+            nudNormY.EndInit();
+            nudNormZ.EndInit();
+            nudNormX.EndInit();
+            tabFrequency.ResumeLayout(false);
+            tabFrequency.PerformLayout();
+            nudFreqY.EndInit();
+            nudFreqX.EndInit();
+            nudPhase.EndInit();
+            base.ResumeLayout(false);
+            base.PerformLayout();
+        }
+
+        /// <summary>
+        /// Stores only the pointer and redraws. The FieldParam it points to is not copied.
+        /// </summary>
+        public unsafe FieldParam* FieldParam
+        {
+            set
+            {
+                this.wf = value;
+                this.Refresh();
+            }
+        }
+
+        private unsafe void buttonParam_Click(object sender, EventArgs e)
+        {
+            // The sub-dialog edits the same FieldParam pointer, and the result is taken back only
+            // on OK.
+            this.formChangeParam.FieldParam = this.wf;
+            this.formChangeParam.SamplingNumEnabled = true;
+            if (this.formChangeParam.ShowDialog() == DialogResult.OK)
+            {
+                this.FieldParam = this.formChangeParam.FieldParam;
+            }
+        }
+
+        private void listAngleUnitX_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The old unit must be read before prevX is overwritten. Convert rescales the shown
+            // value from that old unit to the newly selected one.
+            AngleUnits prevX = this.prevX;
+            Module1.Convert(this.nudAngleX, this.listAngleUnitX, prevX);
+            this.prevX = (AngleUnits) this.listAngleUnitX.SelectedIndex;
+        }
+
+        private void listAngleUnitY_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            AngleUnits prevY = this.prevY;
+            Module1.Convert(this.nudAngleY, this.listAngleUnitY, prevY);
+            this.prevY = (AngleUnits) this.listAngleUnitY.SelectedIndex;
+        }
+
+        private void listPhaseUnit_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            AngleUnits prevPhase = this.prevPhase;
+            Module1.Convert(this.nudPhase, this.listPhaseUnit, prevPhase);
+            this.prevPhase = (AngleUnits) this.listPhaseUnit.SelectedIndex;
+        }
+
+        /// <summary>
+        /// The angle is always returned in radians, whatever unit is selected. For example, 90 with
+        /// "deg" selected gives about 1.5708.
+        /// </summary>
+        public double AngleX
+        {
+            get
+            {
+                decimal num = this.nudAngleX.Value;
+                // The list index is cast straight to AngleUnits, so the item order in the list
+                // must match the enum order.
+                Angle angle = new Angle((double) num, (AngleUnits) this.listAngleUnitX.SelectedIndex);
+                return angle.Value(AngleUnits.rad);
+            }
+        }
+
+        public double AngleY
+        {
+            get
+            {
+                decimal num = this.nudAngleY.Value;
+                Angle angle = new Angle((double) num, (AngleUnits) this.listAngleUnitY.SelectedIndex);
+                return angle.Value(AngleUnits.rad);
+            }
+        }
+
+        public double Phase
+        {
+            get
+            {
+                decimal num = this.nudPhase.Value;
+                Angle angle = new Angle((double) num, (AngleUnits) this.listPhaseUnit.SelectedIndex);
+                return angle.Value(AngleUnits.rad);
+            }
+        }
+        /// <summary>
+        /// This is the selected tab index: 0 is the incidence angles, 1 is the direction vector and
+        /// 2 is the spatial frequencies.
+        /// </summary>
+        public int Mode
+        {
+            get
+            {
+                return this.tabDirection.SelectedIndex;
+            }
+        }
+        /// <summary>
+        /// Writes a copy of norm into the storage the caller supplies and returns that same
+        /// pointer.
+        /// </summary>
+        [SpecialName]
+        public unsafe Vector* get_NormVec(Vector* result)
+        {
+            Module1.InitVector(result, this.norm);
+            return result;
+        }
+
+        private void label1_Click(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// After X is set, the vector is renormalised and Y and Z are updated to match. Writing
+        /// nudNormY raises its own handler in turn. The exchange stops once a value no longer
+        /// changes, because ValueChanged fires only on a change.
+        /// </summary>
+        private unsafe void nudNormX_ValueChanged(object sender, EventArgs e)
+        {
+            decimal num = this.nudNormX.Value;
+            Module1.set_X(this.norm, (double) num);
+            Module1.Normalize(this.norm);
+            this.nudNormY.Value = (decimal) this.norm->get_Y();
+            this.nudNormZ.Value = (decimal) this.norm->get_Z();
+            this.Refresh();
+        }
+
+        private unsafe void nudNormY_ValueChanged(object sender, EventArgs e)
+        {
+            decimal num = this.nudNormY.Value;
+            Module1.set_Y(this.norm, (double) num);
+            Module1.Normalize(this.norm);
+            this.nudNormX.Value = (decimal) this.norm->get_X();
+            this.nudNormZ.Value = (decimal) this.norm->get_Z();
+            this.Refresh();
+        }
+
+        private void nudNormZ_ValueChanged(object sender, EventArgs e)
+        {
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                // base.Dispose(true) sits in a finally block, so the form is still disposed even
+                // if disposing the components throws.
+                try
+                {
+                    this.DisposeComponents();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+    }
+}
