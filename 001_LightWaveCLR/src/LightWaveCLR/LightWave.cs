@@ -37,7 +37,8 @@ public enum ComplexForm
 {
 	POLAR,
 	COMPLEX,
-	SPECTRUM
+	SPECTRUM,
+	LINE_Y_COMPLEX
 }
 
 public enum ErrorCode

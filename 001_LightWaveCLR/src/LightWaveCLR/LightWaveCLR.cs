@@ -34,6 +34,8 @@ public class LightWaveException : Exception
 
 public struct Complex
 {
+	public const double PI = Math.PI;
+
 	private float Re;
 
 	private float Im;
@@ -350,6 +352,24 @@ public class LightWave : IDisposable
 	public unsafe void set_Amplitude(int i, int j, double amp)
 	{
 		lw->SetAmplitude(i, j, amp);
+	}
+
+	[SpecialName]
+	public unsafe Complex get_Pixel(int i, int j)
+	{
+		return new Complex(lw->GetCmp(i, j));
+	}
+
+	[SpecialName]
+	public unsafe void set_Real(int i, int j, float re)
+	{
+		lw->SetReal(i, j, re);
+	}
+
+	[SpecialName]
+	public unsafe void set_Imag(int i, int j, float im)
+	{
+		lw->SetImag(i, j, im);
 	}
 
 	[SpecialName]
@@ -673,6 +693,12 @@ public class LightWave : IDisposable
 		return this;
 	}
 
+	public unsafe LightWave MultiplyBy(float val)
+	{
+		LightWaveLib.LightWave.ML_MultConst(lw, val);
+		return this;
+	}
+
 	public unsafe LightWave DivideBy(LightWave val)
 	{
 		LightWaveLib.LightWave.ML_DivCmp(lw, val.lw);
@@ -903,5 +929,57 @@ public class LightWave : IDisposable
 	{
 		LightWaveLib.LightWave.ML_AmpClipP(lw, level, epsilon);
 		return this;
+	}
+
+	public unsafe LightWave LoadLW(string file)
+	{
+		LightWaveLib.LightWave.ML_LoadLW(lw, file);
+		return this;
+	}
+
+	public unsafe void SaveAsLW(string file)
+	{
+		LightWaveLib.LightWave.ML_SaveLW(lw, file);
+	}
+
+	public unsafe LightWave LoadCA(string file)
+	{
+		LightWaveLib.LightWave.ML_LoadCA(lw, file);
+		return this;
+	}
+
+	public unsafe void SaveAsCA(string file)
+	{
+		LightWaveLib.LightWave.ML_SaveCA(lw, file);
+	}
+
+	public unsafe LightWave LoadHBI(string file, Mode mode)
+	{
+		LightWaveLib.LightWave.ML_LoadHBI(lw, file, mode);
+		return this;
+	}
+
+	public unsafe void SaveAsHBI(string file, Mode mode)
+	{
+		LightWaveLib.LightWave.ML_SaveHBI(lw, file, mode);
+	}
+
+	public unsafe LightWave LoadBMP(string file, Mode mode)
+	{
+		LightWaveLib.LightWave.ML_LoadBMP(lw, file, mode);
+		return this;
+	}
+
+	public unsafe void SaveAsBMP(string file, Mode mode)
+	{
+		LightWaveLib.LightWave.ML_SaveBMP(lw, file, mode);
+	}
+
+	/// <summary>
+	/// Writes row j inside the window as CSV: i, x, real, imaginary, amplitude, phase, intensity.
+	/// </summary>
+	public unsafe void SaveAsCSV(string file, int j)
+	{
+		LightWaveLib.LightWave.ML_SaveCSV(lw, file, j);
 	}
 }
