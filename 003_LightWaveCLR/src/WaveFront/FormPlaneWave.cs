@@ -76,6 +76,10 @@ namespace WaveFront
                 this.nudPhase.Value = 0M;
                 this.formChangeParam = new FormChangeParam();
                 this.formChangeParam.NormalVectorEnabled = false;
+                // Until a caller gives one, the form uses a FieldParam of its own with the LightWave
+                // defaults.
+                this.wf = (FieldParam*) Module1.@new((ulong) sizeof(FieldParam));
+                *this.wf = new WaveFieldLib.FieldParam(256, 256, 1E-06, 6.328E-07);
 
                 // Allocates 24 bytes, room for three doubles, for the native direction vector. The
                 // vector starts as (0, 0, 1), which points along Z.
@@ -598,21 +602,21 @@ namespace WaveFront
             // The old unit must be read before prevX is overwritten. Convert rescales the shown
             // value from that old unit to the newly selected one.
             AngleUnits prevX = this.prevX;
-            Module1.Convert(this.nudAngleX, this.listAngleUnitX, prevX);
+            Util.convertAngle(this.nudAngleX, this.listAngleUnitX, prevX);
             this.prevX = (AngleUnits) this.listAngleUnitX.SelectedIndex;
         }
 
         private void listAngleUnitY_SelectedIndexChanged(object sender, EventArgs e)
         {
             AngleUnits prevY = this.prevY;
-            Module1.Convert(this.nudAngleY, this.listAngleUnitY, prevY);
+            Util.convertAngle(this.nudAngleY, this.listAngleUnitY, prevY);
             this.prevY = (AngleUnits) this.listAngleUnitY.SelectedIndex;
         }
 
         private void listPhaseUnit_SelectedIndexChanged(object sender, EventArgs e)
         {
             AngleUnits prevPhase = this.prevPhase;
-            Module1.Convert(this.nudPhase, this.listPhaseUnit, prevPhase);
+            Util.convertAngle(this.nudPhase, this.listPhaseUnit, prevPhase);
             this.prevPhase = (AngleUnits) this.listPhaseUnit.SelectedIndex;
         }
 
@@ -673,6 +677,73 @@ namespace WaveFront
             return result;
         }
 
+        public unsafe int Nx
+        {
+            get { return this.wf->Nx; }
+            set { this.wf->Nx = value; }
+        }
+
+        public unsafe int Ny
+        {
+            get { return this.wf->Ny; }
+            set { this.wf->Ny = value; }
+        }
+
+        public unsafe double Px
+        {
+            get { return this.wf->Px; }
+            set { this.wf->Px = value; }
+        }
+
+        public unsafe double Py
+        {
+            get { return this.wf->Py; }
+            set { this.wf->Py = value; }
+        }
+
+        public unsafe double Lambda
+        {
+            get { return this.wf->Lambda; }
+            set { this.wf->Lambda = value; }
+        }
+
+        /// <summary>
+        /// The wave vector's x component from the chosen tab: k·sin(AngleX), k times the direction
+        /// vector's x, or 2π times the spatial frequency in the unit its list names.
+        /// </summary>
+        public unsafe double Kx
+        {
+            get { return this.WaveNumber(this.AngleX, this.norm->get_X(), this.nudFreqX, this.listFreqUnitX, this.Px); }
+        }
+
+        public unsafe double Ky
+        {
+            get { return this.WaveNumber(this.AngleY, this.norm->get_Y(), this.nudFreqY, this.listFreqUnitY, this.Py); }
+        }
+
+        /// <summary>
+        /// The dialog has no amplitude control, so the plane wave has amplitude 1.
+        /// </summary>
+        public double Amp
+        {
+            get { return 1.0; }
+        }
+
+        private double WaveNumber(double angle, double direction, NumericUpDown nudFreq, ComboBox listFreqUnit, double pitch)
+        {
+            double k = Math.PI * 2.0 / this.Lambda;
+            switch (this.Mode)
+            {
+                case 0:
+                    return k * Math.Sin(angle);
+                case 1:
+                    return k * direction;
+                default:
+                    double[] units = { this.Lambda, pitch, 1E-06 };
+                    return Math.PI * 2.0 * (double) nudFreq.Value / units[Math.Max(0, listFreqUnit.SelectedIndex)];
+            }
+        }
+
         private void label1_Click(object sender, EventArgs e)
         {
         }
@@ -685,7 +756,7 @@ namespace WaveFront
         private unsafe void nudNormX_ValueChanged(object sender, EventArgs e)
         {
             decimal num = this.nudNormX.Value;
-            Module1.set_X(this.norm, (double) num);
+            Module1.SetVectorX(this.norm, (double) num);
             Module1.Normalize(this.norm);
             this.nudNormY.Value = (decimal) this.norm->get_Y();
             this.nudNormZ.Value = (decimal) this.norm->get_Z();
@@ -695,7 +766,7 @@ namespace WaveFront
         private unsafe void nudNormY_ValueChanged(object sender, EventArgs e)
         {
             decimal num = this.nudNormY.Value;
-            Module1.set_Y(this.norm, (double) num);
+            Module1.SetVectorY(this.norm, (double) num);
             Module1.Normalize(this.norm);
             this.nudNormX.Value = (decimal) this.norm->get_X();
             this.nudNormZ.Value = (decimal) this.norm->get_Z();

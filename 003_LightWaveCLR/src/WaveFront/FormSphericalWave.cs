@@ -323,7 +323,7 @@ namespace WaveFront
 				{
 					if (memory != null)
 					{
-						newCenter = Module1.ConstructVector(memory, 0.0, 0.0, 0.0);
+						newCenter = Module1.InitVector(memory, 0.0, 0.0, 0.0);
 					}
 					else
 					{
@@ -412,7 +412,7 @@ namespace WaveFront
 		{
 			get
 			{
-				Module1.ConstructVector(d, this.center);
+				Module1.InitVector(d, this.center);
 				return d;
 			}
 		}
