@@ -15,6 +15,7 @@ using System.IO;
 using System.Threading;
 using Microsoft.Win32;
 using LightWaveCLR;
+using WaveFront;
 
 namespace LightWaveCLR.Browser
 {
@@ -28,7 +29,8 @@ namespace LightWaveCLR.Browser
 		/// </summary>
 		public enum AppMode {
 			File,
-			Memory
+			Memory,
+			WaveFront
 		};
 
 		/// <summary>
@@ -52,7 +54,7 @@ namespace LightWaveCLR.Browser
 
 		// タブ番号から LightWave の表示モードへの対応
 		public static Mode[] LWMode = new Mode[] {
-			Mode.Amplitude, Mode.Phase, Mode.Real, Mode.Imag, Mode.Intensity
+			Mode.AMPLITUDE, Mode.PHASE, Mode.REAL, Mode.IMAGINARY, Mode.INTENSITY
 		};
 
 		// LightWave のエラーコードに対応するメッセージ
@@ -206,7 +208,7 @@ namespace LightWaveCLR.Browser
 		protected FormSetConstValue formSetConstValue;
 		protected FormPlaneWave     formPlaneWave;
 		protected FormGaussBeam     formGaussBeam;
-		protected ChangeParam changeParam;
+		protected FormChangeParam changeParam;
 		private MenuItem  [] zoomMenus;   // ズームメニューの配列
 		private Magnification magnification;    // 倍率の構造体
 
@@ -254,7 +256,7 @@ namespace LightWaveCLR.Browser
 			formSetConstValue = new FormSetConstValue();
 			formPlaneWave = new FormPlaneWave();
 			formGaussBeam = new FormGaussBeam();
-			changeParam = new ChangeParam();
+			changeParam = new FormChangeParam();
 			fileName = "";
 
 			// 1次元分布のグラフ
@@ -1587,7 +1589,7 @@ namespace LightWaveCLR.Browser
 								lw.set_Amplitude(i+lPos, j+mPos, b);
 								break;
 							case TabMode.Inten:
-								lw.set_Intensity(i+lPos, j+mPos, b);
+								lw[i+lPos, j+mPos] = b;
 								break;
 							case TabMode.Real:
 								// Real and imaginary parts map brightness 0..1 linearly onto
@@ -1823,7 +1825,7 @@ namespace LightWaveCLR.Browser
 			
 			menuOneDimX.Enabled = menuOneDimY.Enabled = !tip.IsOneDimensional;
 			// Propagation is disabled for LineYComplex data.
-			if (tip.LightWave.Form == ComplexForm.LineYComplex) {
+			if (tip.LightWave.Form == ComplexForm.LINE_Y_COMPLEX) {
 				menuSpwProp.Enabled = menuFresnelProp.Enabled = menuFourierProp.Enabled = false;
 			}
 			else {
@@ -2093,9 +2095,9 @@ namespace LightWaveCLR.Browser
 				} catch (LightWaveException except) {
 					// Only allocation and parameter errors are reported here. Other error codes
 					// are rethrown, and the finally block still restores the cursor.
-					if (except.ErrorCode == ErrorCode.FailAlloc) {
+					if (except.ErrorCode == ErrorCode.MEMORY) {
 						MessageBoxes.MemoryOverOK(this);
-					} else if (except.ErrorCode == ErrorCode.BadParameter) {
+					} else if (except.ErrorCode == ErrorCode.PARAMETER) {
 						MessageBoxes.BadParameterErrorOK(this);
 					} else {
 						throw;
@@ -2152,10 +2154,10 @@ namespace LightWaveCLR.Browser
 					
 					lw.SetPlaneWave(formPlaneWave.Kx, formPlaneWave.Ky, formPlaneWave.Amp);
 				} catch (LightWaveException except) {
-					if(except.ErrorCode == ErrorCode.FailAlloc) {
+					if(except.ErrorCode == ErrorCode.MEMORY) {
 						MessageBoxes.MemoryOverOK(this);
 					}
-					else if(except.ErrorCode == ErrorCode.BadParameter) {
+					else if(except.ErrorCode == ErrorCode.PARAMETER) {
 						MessageBoxes.BadParameterErrorOK(this);
 					}
 					else {

@@ -92,23 +92,23 @@ namespace LightWaveCLR.Browser
 			// -offset..offset through (v+offset)/(2·offset).
 			switch (mode)
 			{
-				case Mode.Intensity:
+				case Mode.INTENSITY:
 					val = valIntensity / offset / offset;
 					break;
 				
-				case Mode.Phase:
+				case Mode.PHASE:
 					val = valIntensity / 2 / Math.PI;
 					break;
 					
-				case Mode.Real:
+				case Mode.REAL:
 					val = valIntensity / 2 / offset;
 					break;
 					
-				case Mode.Imag:
+				case Mode.IMAGINARY:
 					val = valIntensity / 2 / offset;
 					break;
 		
-				case Mode.Amp:
+				case Mode.AMPLITUDE:
 					val = valIntensity / offset;
 					break;
 			}
@@ -131,23 +131,23 @@ namespace LightWaveCLR.Browser
 				{
 					switch (mode)
 					{
-						case Mode.Amp:
+						case Mode.AMPLITUDE:
 							value = (Single)(lw.get_Pixel(x, this.posY).Amplitude * val);
 							break;
 						
-						case Mode.Phase:
+						case Mode.PHASE:
 							value = (Single)((lw.get_Pixel(x, this.posY).Phase + Math.PI) * val);
 							break;
 							
-						case Mode.Real:
+						case Mode.REAL:
 							value = (Single)((lw.get_Pixel(x, this.posY).Real + offset) * val);
 							break;
 							
-						case Mode.Imag:
+						case Mode.IMAGINARY:
 							value = (Single)((lw.get_Pixel(x, this.posY).Imag + offset) * val);
 							break;
 							
-						case Mode.Intensity:
+						case Mode.INTENSITY:
 							value = (Single)(lw.get_Pixel(x, this.posY).Intensity * val);
 							break;
 					}
@@ -180,23 +180,23 @@ namespace LightWaveCLR.Browser
 			
 			switch (mode)
 			{
-				case Mode.Intensity:
+				case Mode.INTENSITY:
 					val = valIntensity / offset / offset;
 					break;
 				
-				case Mode.Phase:
+				case Mode.PHASE:
 					val = valIntensity / 2 / Math.PI;
 					break;
 					
-				case Mode.Real:
+				case Mode.REAL:
 					val = valIntensity / 2 / offset;
 					break;
 					
-				case Mode.Imag:
+				case Mode.IMAGINARY:
 					val = valIntensity / 2 / offset;
 					break;
 		
-				case Mode.Amp:
+				case Mode.AMPLITUDE:
 					val = valIntensity / offset;
 					break;
 			}
@@ -217,23 +217,23 @@ namespace LightWaveCLR.Browser
 				{
 					switch (mode)
 					{
-						case Mode.Amp:
+						case Mode.AMPLITUDE:
 							value = (Single)(lw.get_Pixel(this.PosX, y).Amplitude * val);
 							break;
 						
-						case Mode.Phase:
+						case Mode.PHASE:
 							value = (Single)((lw.get_Pixel(this.PosX, y).Phase + Math.PI) * val);
 							break;
 							
-						case Mode.Real:
+						case Mode.REAL:
 							value = (Single)((lw.get_Pixel(this.PosX, y).Real + offset) * val);
 							break;
 							
-						case Mode.Imag:
+						case Mode.IMAGINARY:
 							value = (Single)((lw.get_Pixel(this.PosX, y).Imag + offset) * val);
 							break;
 							
-						case Mode.Intensity:
+						case Mode.INTENSITY:
 							value = (Single)(lw.get_Pixel(this.PosX, y).Intensity * val);
 							break;
 					}
@@ -345,24 +345,24 @@ namespace LightWaveCLR.Browser
 			
 			switch (mode)
 			{
-				case Mode.Intensity:
+				case Mode.INTENSITY:
 					val = valIntensity / offset / offset;
 					break;
 				
-				case Mode.Phase:
+				case Mode.PHASE:
 					// Colour index = (phase+π)·255/(2π). Phase 0 gives 127.
 					val = (double)255 / 2 / Complex.PI;
 					break;
 					
-				case Mode.Real:
+				case Mode.REAL:
 					val = (double)255 / 2 / offset;
 					break;
 					
-				case Mode.Imag:
+				case Mode.IMAGINARY:
 					val = (double)255 / 2 / offset;
 					break;
 		
-				case Mode.Amp:
+				case Mode.AMPLITUDE:
 					val = (double)255 / offset;
 					break;
 			}
@@ -408,7 +408,7 @@ namespace LightWaveCLR.Browser
 					{
 						switch (mode)
 						{
-							case Mode.Amp:
+							case Mode.AMPLITUDE:
 								// 振幅と長さの比較
 								//
 								// ここで lw.get_Pixel(posX, posY).Amplitude を指定せずに
@@ -418,22 +418,22 @@ namespace LightWaveCLR.Browser
 								col = (int)(buf * val);
 								break;
 							
-							case Mode.Imag:
+							case Mode.IMAGINARY:
 								buf = lw.get_Pixel(posX, posY).Imag;
 								col = (int)((buf + offset) * val);
 								break;
 								
-							case Mode.Real:
+							case Mode.REAL:
 								buf = lw.get_Pixel(posX, posY).Real;
 								col = (int)((buf + offset) * val);
 								break;
 								
-							case Mode.Phase:
+							case Mode.PHASE:
 								buf = lw.get_Pixel(posX, posY).Phase;
 								col = (int)((buf + Math.PI) * val);
 								break;
 								
-							case Mode.Intensity:
+							case Mode.INTENSITY:
 								buf = lw.get_Pixel(posX, posY).Intensity;
 								col = (int)(buf * val);
 								break;
@@ -471,7 +471,7 @@ namespace LightWaveCLR.Browser
 			
 			// 補助線の表示
 			//
-			if (IsOneDimensional && mode == Mode.Phase)
+			if (IsOneDimensional && mode == Mode.PHASE)
 			{
 				g.DrawLine(Pens.Blue, 0, 128, bm.Width, 128);
 				Pen linePen = new Pen(Color.Blue);
@@ -546,23 +546,23 @@ namespace LightWaveCLR.Browser
 				switch (tab)
 				{
 					case MainForm.TabMode.Amp:
-						SetBitmap(bm, Mode.Amp);
+						SetBitmap(bm, Mode.AMPLITUDE);
 						break;
 
 					case MainForm.TabMode.Phase:
-						SetBitmap(bm, Mode.Phase);
+						SetBitmap(bm, Mode.PHASE);
 						break;
 
 					case MainForm.TabMode.Real:
-						SetBitmap(bm, Mode.Real);
+						SetBitmap(bm, Mode.REAL);
 						break;
 
 					case MainForm.TabMode.Imag:
-						SetBitmap(bm, Mode.Imag);
+						SetBitmap(bm, Mode.IMAGINARY);
 						break;
 
 					case MainForm.TabMode.Inten:
-						SetBitmap(bm, Mode.Intensity);
+						SetBitmap(bm, Mode.INTENSITY);
 						break;
 				}
 
@@ -688,7 +688,7 @@ namespace LightWaveCLR.Browser
 		{
 			get
 			{
-				return (LightWave.Form == ComplexForm.Freq);
+				return (LightWave.Form == ComplexForm.SPECTRUM);
 			}
 		}
 		
