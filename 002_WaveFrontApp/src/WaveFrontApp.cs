@@ -86,6 +86,9 @@ namespace WaveFrontApp
                     // command line replaces whatever the load put there.
                     form.LoadLW(args[i + 2] );
                     form.tip.LightWavePlus.Text = args[i + 1];
+                    // The wave was handed on in a temporary file, which the window removes
+                    // when it closes, asking first to save a changed wave.
+                    form.TempMode = true;
                     form.State = State.Selected;
                     i+=3;
                 }

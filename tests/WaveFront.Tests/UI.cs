@@ -11,13 +11,32 @@ namespace WaveFront.Tests;
 /// <summary>
 /// Answers the modal dialogs that open while an action runs, as a user would: each step gets the
 /// next dialog, sets its controls and presses a button. A dialog with no step left is closed and
-/// fails the test.
+/// fails the test; the progress dialog CalcExecForm closes itself.
 /// </summary>
 public static class UI
 {
 	public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
-	public static void Press(Form form, string button = "buttonOK") => Find<Button>(form, button).PerformClick();
+	/// <summary>
+	/// Clicks the button of that name, or else of that text.
+	/// </summary>
+	public static void Press(Form form, string button = "buttonOK")
+	{
+		Button[] buttons = form.Controls.Find(button, true).OfType<Button>().ToArray();
+		(buttons.Length > 0 ? buttons[0] : All(form).OfType<Button>().First(b => b.Text == button)).PerformClick();
+	}
+
+	static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+	/// <summary>
+	/// Answers a file dialog with the path typed as its file name and its Open or Save button.
+	/// </summary>
+	public static Action<Form> ChooseFile(string path) => form =>
+	{
+		Label label = All(form).OfType<Label>().First(l => l.Text == "File name:");
+		All(form).OfType<ComboBox>().First(c => Math.Abs(c.Top - label.Top) < 10).Text = path;
+		Press(form, All(form).OfType<Button>().Any(b => b.Text == "Open") ? "Open" : "Save");
+	};
 
 	public static Action<Form> Ok<T>(Action<T> fill = null) where T : Form => form =>
 	{
@@ -28,10 +47,10 @@ public static class UI
 	/// <summary>
 	/// Closes a message box, keeping its caption in the list given.
 	/// </summary>
-	public static Action<Form> Message(List<string> captions) => form =>
+	public static Action<Form> Message(List<string> captions, string answer = "OK") => form =>
 	{
 		captions.Add(form.Text);
-		form.DialogResult = DialogResult.OK;
+		Press(form, answer);
 	};
 
 	public static void Answering(Action action, params Action<Form>[] steps)
@@ -48,7 +67,7 @@ public static class UI
 				timer.Dispose();
 				if (done) return;
 				Schedule();
-				Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f));
+				Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f) && f is not LightWaveCLR.Browser.CalcExecForm);
 				if (form == null) return;
 				seen.Add(form);
 				try

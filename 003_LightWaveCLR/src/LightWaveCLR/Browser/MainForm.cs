@@ -3117,7 +3117,8 @@ namespace LightWaveCLR.Browser
 		}
 		
 		private LightWave getDataLightWave(IDataObject data) {
-			if (data.GetDataPresent(LightWaveFormat.Name) == false) {
+			// Mono returns no data object at all for an empty clipboard.
+			if (data == null || data.GetDataPresent(LightWaveFormat.Name) == false) {
 				return null;
 			}
 			

@@ -38,11 +38,8 @@ namespace LightWaveCLR.Browser
 			
 			MemoryLW(lw);
 			
-			// Show returns at once without waiting, so the OK returned below never reflects a
-			// choice the user made in this window.
-			Show();
-
-			return DialogResult.OK;
+			// The window is modal: it returns with OK when its OK button is pressed.
+			return ShowDialog();
 		}
 		
 	}
