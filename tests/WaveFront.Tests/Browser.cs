@@ -42,7 +42,7 @@ public class Browser : MainForm
 
 	public void Invoke(string handler, params object[] args) => typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, args);
 
-	public void Click(string menu) => Field<MenuItem>(menu).PerformClick();
+	public void ClickMenu(string menu) => Field<MenuItem>(menu).PerformClick();
 
 	public void ClickToolBar(string button) => Invoke("toolBarDisp_ButtonClick", this, new ToolBarButtonClickEventArgs(Field<ToolBarButton>(button)));
 
@@ -63,6 +63,4 @@ public class Browser : MainForm
 	public PictureBox Picture => tabPictures[mainTabControl.SelectedIndex];
 
 	public TabControl Tabs => mainTabControl;
-
-	public void Load(string file) => LoadFile(file);
 }

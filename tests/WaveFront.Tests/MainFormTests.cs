@@ -42,7 +42,7 @@ public class MainFormTests
 	public void NewGaussBeamShowsInTheEmptyWindow()
 	{
 		using Browser b = new Browser();
-		Answering(() => b.Click("menuNewGaussBeam"), Ok<FormGaussBeam>(f =>
+		Answering(() => b.ClickMenu("menuNewGaussBeam"), Ok<FormGaussBeam>(f =>
 		{
 			Set(f, "nudNx", 64);
 			Set(f, "nudNy", 32);
@@ -54,7 +54,7 @@ public class MainFormTests
 		Assert.Contains("GaussBeam", b.Text);
 
 		using Browser separable = new Browser();
-		Answering(() => separable.Click("menuNewGaussBeam"), Ok<FormGaussBeam>(f =>
+		Answering(() => separable.ClickMenu("menuNewGaussBeam"), Ok<FormGaussBeam>(f =>
 		{
 			Find<CheckBox>(f, "checkSeparable").Checked = true;
 			Find<ComboBox>(f, "listUnitRy").SelectedIndex = 2;
@@ -68,7 +68,7 @@ public class MainFormTests
 	public void NewPlaneWaveTakesItsFieldParamFromChangeParam()
 	{
 		using Browser b = new Browser();
-		Answering(() => b.Click("menuNewPlaneWave"), Ok<global::WaveFront.FormPlaneWave>(f =>
+		Answering(() => b.ClickMenu("menuNewPlaneWave"), Ok<global::WaveFront.FormPlaneWave>(f =>
 		{
 			Press(f, "buttonParam");
 			Set(f, "nudAngleX", 30);
@@ -82,7 +82,7 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		string name = Path.GetFileNameWithoutExtension(b.FileName);
-		b.Click("menuNewWindow");
+		b.ClickMenu("menuNewWindow");
 		string file = Path.Combine(Path.GetTempPath(), $"~{name}~{b.Id}~0.lw");
 		using LightWave copy = new LightWave().LoadLW(file);
 		AssertSame(b.Wave, copy);
@@ -94,7 +94,7 @@ public class MainFormTests
 	{
 		string file = Browser.GaussFile();
 		using Browser b = new Browser();
-		Answering(() => b.Click("menuOpen"), ChooseFile(file));
+		Answering(() => b.ClickMenu("menuOpen"), ChooseFile(file));
 		Assert.Equal((State.Load, file, 64), (b.State, b.FileName, b.Wave.Nx));
 		Assert.Equal($"[{b.Id}] {Path.GetFileName(file)} - {b.AppName}", b.Text);
 		Assert.True(b.Field<MenuItem>("menuSave").Enabled);
@@ -110,11 +110,11 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		b.Wave.SetConstPhase(1);
-		b.Click("menuSave");
+		b.ClickMenu("menuSave");
 		using (LightWave saved = new LightWave().LoadLW(b.FileName))
 			AssertSame(b.Wave, saved);
 		string ca = Browser.Temp(".ca");
-		Answering(() => b.Click("menuSaveAs"), ChooseFile(ca));
+		Answering(() => b.ClickMenu("menuSaveAs"), ChooseFile(ca));
 		Assert.Equal((ca, State.Load), (b.FileName, b.State));
 		using LightWave back = new LightWave().LoadCA(ca);
 		AssertSame(b.Wave, back, 1e-6);
@@ -124,10 +124,10 @@ public class MainFormTests
 	public void CsvHoldsTheShownXDistribution()
 	{
 		using Browser b = Browser.Opened();
-		b.Click("menuOneDimX");
+		b.ClickMenu("menuOneDimX");
 		Assert.True(b.Field<MenuItem>("menuSaveAsCSV").Enabled);
 		string csv = Browser.Temp(".csv");
-		Answering(() => b.Click("menuSaveAsCSV"), Ok<SelectAxis>(), ChooseFile(csv));
+		Answering(() => b.ClickMenu("menuSaveAsCSV"), Ok<SelectAxis>(), ChooseFile(csv));
 		string[] lines = File.ReadAllLines(csv);
 		Assert.Equal(65, lines.Length);
 		Assert.Equal(0.5, double.Parse(lines[33].Split(',')[4], System.Globalization.CultureInfo.InvariantCulture), 6);
@@ -138,7 +138,7 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		string file = Browser.Temp(".bmp");
-		Answering(() => b.Click("menuSaveImage"), ChooseFile(file));
+		Answering(() => b.ClickMenu("menuSaveImage"), ChooseFile(file));
 		using Bitmap bmp = new Bitmap(file);
 		Assert.Equal((64, 32), (bmp.Width, bmp.Height));
 		Assert.Equal(127, bmp.GetPixel(32, 32 - 1 - 16).R);
@@ -154,7 +154,7 @@ public class MainFormTests
 			bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
 		}
 		using Browser b = new Browser();
-		Answering(() => b.Click("menuImportImage"), ChooseFile(png), Ok<SelectModeDialog>(f => Find<RadioButton>(f, "radioMode1").Checked = true));
+		Answering(() => b.ClickMenu("menuImportImage"), ChooseFile(png), Ok<SelectModeDialog>(f => Find<RadioButton>(f, "radioMode1").Checked = true));
 		Assert.Equal((State.LoadImage, 8, 4), (b.State, b.Wave.Nx, b.Wave.Ny));
 		Assert.Equal(Math.PI * (2 * 191 / 255.0 - 1), b.Wave.get_Phase(2, 0), 2);
 		Assert.Equal(1, b.Wave.get_Amplitude(2, 0), 5);
@@ -173,7 +173,7 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		string hbi = Browser.Temp(".hbi");
-		Answering(() => b.Click("menuExportImage"), ChooseFile(hbi), Ok<SelectModeDialog>(f => Find<RadioButton>(f, "radioMode4").Checked = true));
+		Answering(() => b.ClickMenu("menuExportImage"), ChooseFile(hbi), Ok<SelectModeDialog>(f => Find<RadioButton>(f, "radioMode4").Checked = true));
 		using LightWave back = new LightWave().LoadHBI(hbi, Mode.INTENSITY);
 		Assert.Equal(1, back[32, 16], 5);
 		Assert.Equal(Math.Exp(-2), back[32 + 10, 16], 2);
@@ -186,7 +186,7 @@ public class MainFormTests
 		File.Copy(Browser.GaussFile(), file);
 		Browser b = Browser.Opened(file);
 		b.TempMode = true;
-		b.Click("menuFFT");
+		b.ClickMenu("menuFFT");
 		int id = b.Id;
 		List<string> captions = new List<string>();
 		Answering(() => b.Close(), Message(captions, "No"));
@@ -200,7 +200,7 @@ public class MainFormTests
 	public void CopyPutsTheWaveAndTheImageOnTheClipboard()
 	{
 		using Browser b = Browser.Opened();
-		b.Click("menuCopy");
+		b.ClickMenu("menuCopy");
 		IDataObject data = Clipboard.GetDataObject();
 		Assert.Equal(new Size(64, 32), Assert.IsType<Bitmap>(data.GetData(typeof(Bitmap))).Size);
 		using LightWave copy = new LightWave().LoadLW((string)data.GetData("LightWaveTempFile"));
@@ -232,13 +232,13 @@ public class MainFormTests
 	public void ZoomScalesTheImage()
 	{
 		using Browser b = Browser.Opened();
-		b.Click("menuZoom2");
+		b.ClickMenu("menuZoom2");
 		Assert.Equal((128, 64), (b.Picture.Image.Width, b.Picture.Image.Height));
 		b.ClickToolBar("toolBarReduce");
-		b.Click("menuStepReduce");
+		b.ClickMenu("menuStepReduce");
 		Assert.Equal(16, b.Picture.Image.Height);
 		Assert.True(b.Field<MenuItem>("menuZoom_2").Checked);
-		b.Click("menuZoom_16");
+		b.ClickMenu("menuZoom_16");
 		Assert.False(b.Field<MenuItem>("menuStepReduce").Enabled);
 	}
 
@@ -246,8 +246,8 @@ public class MainFormTests
 	public void OneDimensionalGraphsFollowTheirPosition()
 	{
 		using Browser b = Browser.Opened();
-		b.Click("menuOneDimX");
-		b.Click("menuOneDimY");
+		b.ClickMenu("menuOneDimX");
+		b.ClickMenu("menuOneDimY");
 		OneDimGraph x = b.Field<OneDimGraph>("formOneDimX");
 		Assert.True(x.Visible && b.Field<OneDimGraph>("formOneDimY").Visible);
 		Assert.Equal(16, x.Position);
@@ -271,7 +271,7 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		Assert.Equal(127, ((Bitmap)b.Picture.Image).GetPixel(32, 15).R);
-		b.Click("menuDispNormalize");
+		b.ClickMenu("menuDispNormalize");
 		Assert.Equal(255, ((Bitmap)b.Picture.Image).GetPixel(32, 15).R);
 		b.Wave.Window = new Rectangle(0, 10, 32, -10);
 		b.ClickToolBar("toolBarNormalizeWin");
@@ -289,7 +289,7 @@ public class MainFormTests
 		lw.SaveAsLW(file);
 		using Browser b = Browser.Opened(file);
 		Assert.Equal(32, b.Picture.Image.Height);
-		b.Click("menuPhysAspect");
+		b.ClickMenu("menuPhysAspect");
 		Assert.Equal(16, b.Picture.Image.Height);
 	}
 
@@ -298,9 +298,9 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		using LightWave before = Copy(b);
-		b.Click("menuFFT");
+		b.ClickMenu("menuFFT");
 		using LightWave after = Copy(b);
-		b.Click("menuUndoProc");
+		b.ClickMenu("menuUndoProc");
 		AssertSame(before, b.Wave);
 		Assert.True(b.Field<ToolBarButton>("toolBarNext").Enabled);
 		b.ClickToolBar("toolBarNext");
@@ -313,16 +313,16 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		using LightWave expected = Copy(b).SPWProp(1e-4);
-		Answering(() => b.Click("menuSpwProp"), Distance(0.1m));
+		Answering(() => b.ClickMenu("menuSpwProp"), Distance(0.1m));
 		AssertSame(expected, b.Wave, 1e-5);
 		Assert.Equal("SPWProp( 0.0001 )", b.Tip.LightWavePlus.Text);
 
 		List<string> captions = new List<string>();
-		Answering(() => b.Click("menuFresnelProp"), Distance(0), Message(captions));
+		Answering(() => b.ClickMenu("menuFresnelProp"), Distance(0), Message(captions));
 		Assert.Equal(new[] { "実行不能" }, captions);
 		Assert.Equal(1, b.Tip.UndoStack.Id);
 
-		Answering(() => b.Click("menuFourierProp"), Distance(100));
+		Answering(() => b.ClickMenu("menuFourierProp"), Distance(100));
 		Assert.Equal(b.Wave.Lambda * 0.1 / 64e-6, b.Wave.Px, 12);
 		Assert.Equal(2, b.Tip.UndoStack.Id);
 	}
@@ -332,9 +332,9 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		using LightWave before = Copy(b);
-		b.Click("menuFFT");
+		b.ClickMenu("menuFFT");
 		Assert.True(b.Wave.IsSpectrum);
-		b.Click("menuInvFFT");
+		b.ClickMenu("menuInvFFT");
 		AssertSame(before, b.Wave);
 		Assert.Equal("Inverse FFT", b.Tip.LightWavePlus.Text);
 	}
@@ -344,13 +344,13 @@ public class MainFormTests
 	{
 		using Browser other = Browser.Opened();
 		other.Wave.SetConstImag(1);
-		other.Click("menuCopy");
+		other.ClickMenu("menuCopy");
 		using Browser b = Browser.Opened();
-		b.Click("menuAdd");
+		b.ClickMenu("menuAdd");
 		Assert.Equal((1f, 1f), (b.Wave.get_Pixel(32, 16).Real, b.Wave.get_Pixel(32, 16).Imag));
-		b.Click("menuSubtract");
-		b.Click("menuMultiply");
-		b.Click("menuDivide");
+		b.ClickMenu("menuSubtract");
+		b.ClickMenu("menuMultiply");
+		b.ClickMenu("menuDivide");
 		Assert.Equal(0.5f, b.Wave.get_Pixel(32, 16).Real, 5);
 		Assert.Equal((4, "DivideBy()"), (b.Tip.UndoStack.Id, b.Tip.LightWavePlus.Text));
 
@@ -358,11 +358,11 @@ public class MainFormTests
 		string file = Browser.Temp(".lw");
 		small.SaveAsLW(file);
 		using Browser smaller = Browser.Opened(file);
-		smaller.Click("menuCopy");
+		smaller.ClickMenu("menuCopy");
 		List<string> captions = new List<string>();
-		Answering(() => b.Click("menuMultiply"), Message(captions));
+		Answering(() => b.ClickMenu("menuMultiply"), Message(captions));
 		Clipboard.Clear();
-		Answering(() => b.Click("menuAdd"), Message(captions));
+		Answering(() => b.ClickMenu("menuAdd"), Message(captions));
 		Assert.Equal(new[] { "演算不能", "演算不能" }, captions);
 		Assert.Equal(4, b.Tip.UndoStack.Id);
 	}
@@ -371,7 +371,7 @@ public class MainFormTests
 	public void ChangeParamSetsWavelengthAndPitch()
 	{
 		using Browser b = Browser.Opened();
-		Answering(() => b.Click("menuChangeParam"), Ok<global::WaveFront.FormChangeParam>(f =>
+		Answering(() => b.ClickMenu("menuChangeParam"), Ok<global::WaveFront.FormChangeParam>(f =>
 		{
 			Assert.False(Find<NumericUpDown>(f, "nudNx").Enabled);
 			Set(f, "nudLambda", 500);
@@ -385,13 +385,13 @@ public class MainFormTests
 	public void NormaliseToTheWholeFieldOrTheSelection()
 	{
 		using Browser b = Browser.Opened();
-		b.Click("menuNormalizeWhole");
+		b.ClickMenu("menuNormalizeWhole");
 		Assert.Equal(1, b.Wave.GetAmplitudeMaxWhole(), 5);
-		b.Click("menuNormalizeWin");
+		b.ClickMenu("menuNormalizeWin");
 		Assert.Equal(1, b.Tip.UndoStack.Id);
 		b.Tip.Selected = true;
 		b.Wave.Window = new Rectangle(0, 10, 32, -10);
-		b.Click("menuNormalizeWin");
+		b.ClickMenu("menuNormalizeWin");
 		Assert.Equal((1.0, "NormalizeWin(1)"), (Math.Round(b.Wave.GetAmplitudeMax(), 5), b.Tip.LightWavePlus.Text));
 	}
 
@@ -400,15 +400,15 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		Action<Form> twice = Ok<FormSizeModify>();
-		Answering(() => b.Click("menuEmbed"), twice);
+		Answering(() => b.ClickMenu("menuEmbed"), twice);
 		Assert.Equal((128, 64, 0.5), (b.Wave.Nx, b.Wave.Ny, b.Wave.get_Amplitude(64, 32)));
-		Answering(() => b.Click("menuExtract"), twice);
-		Answering(() => b.Click("menuSubdivide"), twice);
+		Answering(() => b.ClickMenu("menuExtract"), twice);
+		Answering(() => b.ClickMenu("menuSubdivide"), twice);
 		Assert.Equal((128, 5e-7), (b.Wave.Nx, b.Wave.Px));
-		Answering(() => b.Click("menuEnlargeZeroFill"), Ok<FormSizeModify>(f => Set(f, "nudTimes", 3)));
-		Answering(() => b.Click("menuReplicate"), twice);
+		Answering(() => b.ClickMenu("menuEnlargeZeroFill"), Ok<FormSizeModify>(f => Set(f, "nudTimes", 3)));
+		Answering(() => b.ClickMenu("menuReplicate"), twice);
 		Assert.Equal((768, 384, "Replicate( 2 )"), (b.Wave.Nx, b.Wave.Ny, b.Tip.LightWavePlus.Text));
-		Answering(() => b.Click("menuEmbed"), Cancel<FormSizeModify>());
+		Answering(() => b.ClickMenu("menuEmbed"), Cancel<FormSizeModify>());
 		Assert.Equal(5, b.Tip.UndoStack.Id);
 	}
 
@@ -418,10 +418,10 @@ public class MainFormTests
 	public void PhaseMenusRandomiseOrAddALensPhase()
 	{
 		using Browser b = Browser.Opened();
-		b.Click("menuPhaseRandomize");
+		b.ClickMenu("menuPhaseRandomize");
 		Assert.Equal(0.5, b.Wave.get_Amplitude(32, 16), 5);
-		b.Click("menuUndoProc");
-		Answering(() => b.Click("menuPhaseLenz"), Distance(50));
+		b.ClickMenu("menuUndoProc");
+		Answering(() => b.ClickMenu("menuPhaseLenz"), Distance(50));
 		Assert.Equal(Math.IEEERemainder(-b.Wave.k * 100e-12 / 0.1, 2 * Math.PI), b.Wave.get_Phase(42, 16), 4);
 		Assert.Equal("ModQuadraticPhase( 0.05 )", b.Tip.LightWavePlus.Text);
 	}
@@ -431,9 +431,9 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		b.Wave.SetConstPhase(1);
-		Answering(() => b.Click("menuSimpleQuantize"), Ok<FormQuantize>(f => Assert.False(Find<NumericUpDown>(f, "nudRange").Enabled)));
+		Answering(() => b.ClickMenu("menuSimpleQuantize"), Ok<FormQuantize>(f => Assert.False(Find<NumericUpDown>(f, "nudRange").Enabled)));
 		Assert.Equal(Math.PI / 2, b.Wave.get_Phase(3, 3), 5);
-		Answering(() => b.Click("menuPartialQuantize"), Ok<FormQuantize>(f =>
+		Answering(() => b.ClickMenu("menuPartialQuantize"), Ok<FormQuantize>(f =>
 		{
 			Find<RadioButton>(f, "radioAmplitude").Checked = true;
 			Set(f, "nudLevel", 2);
@@ -447,17 +447,17 @@ public class MainFormTests
 	public void ConstantsInTheWholeFieldOrTheSelection()
 	{
 		using Browser b = Browser.Opened();
-		Answering(() => b.Click("menuConstAmp"), Ok<FormSetConstValue>(f => Set(f, "nudValue", 2)));
+		Answering(() => b.ClickMenu("menuConstAmp"), Ok<FormSetConstValue>(f => Set(f, "nudValue", 2)));
 		Assert.Equal((2.0, "SetConstAmplitude(2)"), (Math.Round(b.Wave.get_Amplitude(0, 0), 5), b.Tip.LightWavePlus.Text));
 		b.Tip.Selected = true;
 		b.Wave.Window = new Rectangle(0, 10, 32, -10);
-		Answering(() => b.Click("menuConstPhase"), Ok<FormSetConstValue>(f =>
+		Answering(() => b.ClickMenu("menuConstPhase"), Ok<FormSetConstValue>(f =>
 		{
 			Assert.True(Find<CheckBox>(f, "checkOnlySelected").Checked);
 			Set(f, "nudValue", 1);
 		}));
 		Assert.Equal((1.0, 0.0), (Math.Round(b.Wave.get_Phase(5, 5), 5), b.Wave.get_Phase(40, 5)));
-		Answering(() => b.Click("menuConstReal"), Cancel<FormSetConstValue>());
+		Answering(() => b.ClickMenu("menuConstReal"), Cancel<FormSetConstValue>());
 		Assert.Equal(2, b.Tip.UndoStack.Id);
 	}
 
@@ -466,7 +466,7 @@ public class MainFormTests
 	{
 		using Browser b = Browser.Opened();
 		List<string> captions = new List<string>();
-		Answering(() => b.Click("menuVersion"), Message(captions));
+		Answering(() => b.ClickMenu("menuVersion"), Message(captions));
 		Assert.Equal(new[] { "バージョン情報" }, captions);
 	}
 
@@ -476,7 +476,7 @@ public class MainFormTests
 		using Browser b = Browser.Opened();
 		Assert.Equal(("632.8 nm / 64 x 32 (1.0μm x 1.0μm)", ""), (b.StatusText("stsBarPnlInfo"), b.StatusText("stsBarPnlFreq")));
 		Assert.Equal($"LoadLW( {b.FileName} )", b.StatusText("stsBarPnlFile"));
-		b.Click("menuFFT");
+		b.ClickMenu("menuFFT");
 		Assert.Equal(("632.8 nm / 64 x 32 (15.625k/m x 31.250k/m)", "S", "FFT"), (b.StatusText("stsBarPnlInfo"), b.StatusText("stsBarPnlFreq"), b.StatusText("stsBarPnlFile")));
 		Assert.Equal(1, b.Tip.LightWavePlus.Id);
 	}
