@@ -123,7 +123,6 @@ namespace WaveFront
 			this.nudLambda.Name = "nudLambda";
 			this.nudLambda.Size = new Size(86, 21);
 			this.nudLambda.TabIndex = 1;
-			this.nudLambda.TextAlign = HorizontalAlignment.Right;
 			this.listUnitLambda.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 128);
 			this.listUnitLambda.FormattingEnabled = true;
 			this.listUnitLambda.Items.AddRange(new object[] { "m", "mm", "μm", "nm" });
@@ -139,7 +138,6 @@ namespace WaveFront
 			this.nudPx.Name = "nudPx";
 			this.nudPx.Size = new Size(86, 21);
 			this.nudPx.TabIndex = 3;
-			this.nudPx.TextAlign = HorizontalAlignment.Right;
 			this.listUnitPx.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 128);
 			this.listUnitPx.FormattingEnabled = true;
 			this.listUnitPx.Items.AddRange(new object[] { "m", "mm", "μm", "nm" });
@@ -155,7 +153,6 @@ namespace WaveFront
 			this.nudPy.Name = "nudPy";
 			this.nudPy.Size = new Size(86, 21);
 			this.nudPy.TabIndex = 5;
-			this.nudPy.TextAlign = HorizontalAlignment.Right;
 			this.listUnitPy.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 128);
 			this.listUnitPy.FormattingEnabled = true;
 			this.listUnitPy.Items.AddRange(new object[] { "m", "mm", "μm", "nm" });
@@ -172,7 +169,6 @@ namespace WaveFront
 			this.nudNx.Name = "nudNx";
 			this.nudNx.Size = new Size(45, 21);
 			this.nudNx.TabIndex = 7;
-			this.nudNx.TextAlign = HorizontalAlignment.Right;
 			this.nudNx.Value = new decimal(new int[] { 256, 0, 0, 0 });
 			this.nudNy.Enabled = false;
 			this.nudNy.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 128);
@@ -182,7 +178,6 @@ namespace WaveFront
 			this.nudNy.Name = "nudNy";
 			this.nudNy.Size = new Size(45, 21);
 			this.nudNy.TabIndex = 8;
-			this.nudNy.TextAlign = HorizontalAlignment.Right;
 			this.nudNy.Value = new decimal(new int[] { 256, 0, 0, 0 });
 			this.groupNormal.Controls.Add(this.nudNormX);
 			this.groupNormal.Controls.Add(this.nudNormY);
@@ -202,7 +197,6 @@ namespace WaveFront
 			this.nudNormX.Name = "nudNormX";
 			this.nudNormX.Size = new Size(66, 19);
 			this.nudNormX.TabIndex = 0;
-			this.nudNormX.TextAlign = HorizontalAlignment.Right;
 			this.nudNormY.DecimalPlaces = 3;
 			this.nudNormY.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
 			this.nudNormY.Location = new Point(80, 20);
@@ -211,7 +205,6 @@ namespace WaveFront
 			this.nudNormY.Name = "nudNormY";
 			this.nudNormY.Size = new Size(66, 19);
 			this.nudNormY.TabIndex = 1;
-			this.nudNormY.TextAlign = HorizontalAlignment.Right;
 			this.nudNormZ.DecimalPlaces = 3;
 			this.nudNormZ.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
 			this.nudNormZ.Location = new Point(152, 20);
@@ -220,7 +213,6 @@ namespace WaveFront
 			this.nudNormZ.Name = "nudNormZ";
 			this.nudNormZ.Size = new Size(66, 19);
 			this.nudNormZ.TabIndex = 2;
-			this.nudNormZ.TextAlign = HorizontalAlignment.Right;
 			this.nudNormZ.Value = new decimal(new int[] { 1, 0, 0, 0 });
 			this.buttonCancel.DialogResult = DialogResult.Cancel;
 			this.buttonCancel.Location = new Point(12, 185);

@@ -64,7 +64,6 @@ namespace LightWaveCLR.Browser
 			nud.Name = name;
 			nud.Size = new System.Drawing.Size(70, 19);
 			nud.TabIndex = 2 * row + column;
-			nud.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			if (unitList != null) {
 				unitList.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 				unitList.Items.AddRange(new object[] { "m", "mm", "μm", "nm" });
@@ -141,7 +140,7 @@ namespace LightWaveCLR.Browser
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(238, 292);
+			this.ClientSize = new System.Drawing.Size(290, 355);
 			this.ControlBox = false;
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.buttonCancel, this.buttonOK, this.checkSeparable});

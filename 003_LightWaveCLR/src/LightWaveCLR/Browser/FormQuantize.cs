@@ -68,7 +68,6 @@ namespace LightWaveCLR.Browser
 			this.nudLevel.Name = "nudLevel";
 			this.nudLevel.Size = new System.Drawing.Size(70, 19);
 			this.nudLevel.TabIndex = 0;
-			this.nudLevel.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.nudLevel.Value = new decimal(new int[] { 4, 0, 0, 0 });
 			// 
 			// groupBox
@@ -116,7 +115,6 @@ namespace LightWaveCLR.Browser
 			this.nudRange.Name = "nudRange";
 			this.nudRange.Size = new System.Drawing.Size(70, 19);
 			this.nudRange.TabIndex = 2;
-			this.nudRange.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.nudRange.Value = new decimal(new int[] { 5, 0, 0, 65536 });
 			// 
 			// buttonOK
@@ -142,7 +140,7 @@ namespace LightWaveCLR.Browser
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(194, 172);
+			this.ClientSize = new System.Drawing.Size(240, 210);
 			this.ControlBox = false;
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.buttonCancel, this.buttonOK, this.nudRange, this.label2, this.groupBox, this.nudLevel, this.label1});

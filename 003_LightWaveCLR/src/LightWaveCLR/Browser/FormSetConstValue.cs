@@ -60,7 +60,6 @@ namespace LightWaveCLR.Browser
 			this.nudValue.Name = "nudValue";
 			this.nudValue.Size = new System.Drawing.Size(100, 19);
 			this.nudValue.TabIndex = 0;
-			this.nudValue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// checkOnlySelected
 			// 
@@ -93,7 +92,7 @@ namespace LightWaveCLR.Browser
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(184, 116);
+			this.ClientSize = new System.Drawing.Size(230, 140);
 			this.ControlBox = false;
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.buttonCancel, this.buttonOK, this.checkOnlySelected, this.nudValue, this.label1});

@@ -56,7 +56,6 @@ namespace LightWaveCLR.Browser
 			this.nudTimes.Name = "nudTimes";
 			this.nudTimes.Size = new System.Drawing.Size(60, 19);
 			this.nudTimes.TabIndex = 0;
-			this.nudTimes.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.nudTimes.Value = new decimal(new int[] { 2, 0, 0, 0 });
 			// 
 			// buttonOK
@@ -82,7 +81,7 @@ namespace LightWaveCLR.Browser
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(194, 88);
+			this.ClientSize = new System.Drawing.Size(240, 110);
 			this.ControlBox = false;
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.buttonCancel, this.buttonOK, this.nudTimes, this.label1});

@@ -61,7 +61,6 @@ namespace LightWaveCLR.Browser
 			this.nudDistance.Name = "nudDistance";
 			this.nudDistance.Size = new System.Drawing.Size(90, 19);
 			this.nudDistance.TabIndex = 0;
-			this.nudDistance.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// listUnitDistance
 			// 
@@ -95,7 +94,7 @@ namespace LightWaveCLR.Browser
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(216, 88);
+			this.ClientSize = new System.Drawing.Size(260, 110);
 			this.ControlBox = false;
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.buttonCancel, this.buttonOK, this.listUnitDistance, this.nudDistance, this.label1});
