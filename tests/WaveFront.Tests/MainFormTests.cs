@@ -480,4 +480,19 @@ public class MainFormTests
 		Assert.Equal(("632.8 nm / 64 x 32 (15.625k/m x 31.250k/m)", "S", "FFT"), (b.StatusText("stsBarPnlInfo"), b.StatusText("stsBarPnlFreq"), b.StatusText("stsBarPnlFile")));
 		Assert.Equal(1, b.Tip.LightWavePlus.Id);
 	}
+
+	[Fact]
+	public void WaveFrontShowsAnotherProgramsWaveUntilOk()
+	{
+		LightWave lw = new LightWave(32, 16).SetGaussian(5e-6);
+		LightWaveCLR.Browser.WaveFront window = new LightWaveCLR.Browser.WaveFront(lw);
+		string shown = null;
+		DialogResult result = DialogResult.None;
+		Answering(() => result = window.ShowModalDialog("Beam"), form =>
+		{
+			shown = $"{form.Text}: {Find<StatusBar>(form, "statusBar1").Panels[3].Text}";
+			Press(form);
+		});
+		Assert.Equal((DialogResult.OK, "Beam: 632.8 nm / 32 x 16 (1.0μm x 1.0μm)"), (result, shown));
+	}
 }

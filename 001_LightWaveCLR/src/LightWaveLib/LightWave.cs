@@ -316,15 +316,25 @@ public unsafe partial struct LightWave
 
 	private static int Rotate(int i, int n) => ((i - n / 2) % n + n) % n;
 
-	private static void Transform1D(NComplex[] a, int s)
+	// Transforms the n samples from c on, stride samples apart, with the index n/2 as zero.
+	private static void TransformLine(float* c, int n, long stride, NComplex[] line, int s)
 	{
+		for (int m = 0; m < n; m++)
+		{
+			line[Rotate(m, n)] = new NComplex(c[2 * m * stride], c[2 * m * stride + 1]);
+		}
 		if (s < 0)
 		{
-			Fourier.Forward(a, FourierOptions.NoScaling);
+			Fourier.Forward(line, FourierOptions.NoScaling);
 		}
 		else
 		{
-			Fourier.Inverse(a, FourierOptions.NoScaling);
+			Fourier.Inverse(line, FourierOptions.NoScaling);
+		}
+		for (int m = 0; m < n; m++)
+		{
+			c[2 * m * stride] = (float)line[Rotate(m, n)].Real;
+			c[2 * m * stride + 1] = (float)line[Rotate(m, n)].Imaginary;
 		}
 	}
 
@@ -334,44 +344,18 @@ public unsafe partial struct LightWave
 	/// </summary>
 	private static void Transform2D(LightWave* lw, int s)
 	{
-		int nx = lw->nx, ny = lw->ny;
-		NComplex[] row = new NComplex[nx];
-		for (int j = 0; j < ny; j++)
+		NComplex[] row = new NComplex[lw->nx], col = new NComplex[lw->ny];
+		for (int j = 0; j < lw->ny; j++)
 		{
-			for (int i = 0; i < nx; i++)
-			{
-				float* c = lw->At(i, j);
-				row[Rotate(i, nx)] = new NComplex(c[0], c[1]);
-			}
-			Transform1D(row, s);
-			for (int i = 0; i < nx; i++)
-			{
-				float* c = lw->At(i, j);
-				NComplex v = row[Rotate(i, nx)];
-				c[0] = (float)v.Real;
-				c[1] = (float)v.Imaginary;
-			}
+			TransformLine(lw->At(0, j), lw->nx, 1, row, s);
 		}
-		NComplex[] col = new NComplex[ny];
-		for (int i = 0; i < nx; i++)
+		for (int i = 0; i < lw->nx; i++)
 		{
-			for (int j = 0; j < ny; j++)
-			{
-				float* c = lw->At(i, j);
-				col[Rotate(j, ny)] = new NComplex(c[0], c[1]);
-			}
-			Transform1D(col, s);
-			for (int j = 0; j < ny; j++)
-			{
-				float* c = lw->At(i, j);
-				NComplex v = col[Rotate(j, ny)];
-				c[0] = (float)v.Real;
-				c[1] = (float)v.Imaginary;
-			}
+			TransformLine(lw->At(i, 0), lw->ny, lw->nx, col, s);
 		}
 	}
 
-	// Multiplies every sample by a·exp(iφ) with a, φ given for each position.
+	// Multiplies every sample by the complex factor m gives for its position.
 	private static void Modulate(LightWave* lw, Func<int, int, NComplex> m)
 	{
 		ForEach(lw, false, (c, i, j) =>

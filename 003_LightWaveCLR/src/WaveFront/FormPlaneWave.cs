@@ -599,7 +599,7 @@ namespace WaveFront
 
         private void listAngleUnitX_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The old unit must be read before prevX is overwritten. Convert rescales the shown
+            // The old unit must be read before prevX is overwritten. convertAngle rescales the shown
             // value from that old unit to the newly selected one.
             AngleUnits prevX = this.prevX;
             Util.convertAngle(this.nudAngleX, this.listAngleUnitX, prevX);
