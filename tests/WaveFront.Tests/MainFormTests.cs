@@ -78,18 +78,6 @@ public class MainFormTests
 	}
 
 	[Fact]
-	public void NewWindowHandsACopyOnInATemporaryFile()
-	{
-		using Browser b = Browser.Opened();
-		string name = Path.GetFileNameWithoutExtension(b.FileName);
-		b.ClickMenu("menuNewWindow");
-		string file = Path.Combine(Path.GetTempPath(), $"~{name}~{b.Id}~0.lw");
-		using LightWave copy = new LightWave().LoadLW(file);
-		AssertSame(b.Wave, copy);
-		File.Delete(file);
-	}
-
-	[Fact]
 	public void OpenLoadsTheFileIntoTheEmptyWindow()
 	{
 		string file = Browser.GaussFile();

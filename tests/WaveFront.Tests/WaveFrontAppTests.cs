@@ -18,10 +18,27 @@ public class WaveFrontAppTests
 {
 	static readonly string Exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(WaveFrontAppTests).Assembly.CodeBase).LocalPath), "WaveFrontApp.exe");
 
-	static string WindowNames()
+	static string Run(string program, string arguments)
 	{
-		using Process xwininfo = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { RedirectStandardOutput = true, UseShellExecute = false });
-		return xwininfo.StandardOutput.ReadToEnd();
+		using Process process = Process.Start(new ProcessStartInfo(program, arguments) { RedirectStandardOutput = true, UseShellExecute = false });
+		string output = process.StandardOutput.ReadToEnd();
+		process.WaitForExit();
+		return output;
+	}
+
+	static string WindowNames() => Run("xwininfo", "-root -tree");
+
+	static Process Start(string arguments) => Process.Start(new ProcessStartInfo("mono", $"\"{Exe}\" {arguments}") { UseShellExecute = false });
+
+	static string WaitForWindow(params string[] titles)
+	{
+		string names = "";
+		for (int n = 0; n < 100 && !titles.All(names.Contains); n++)
+		{
+			Thread.Sleep(200);
+			names = WindowNames();
+		}
+		return names;
 	}
 
 	[Fact]
@@ -29,16 +46,11 @@ public class WaveFrontAppTests
 	{
 		string file = Browser.GaussFile();
 		string app = LightWave.X64 ? "WaveFront x64" : "WaveFront";
-		Process empty = Process.Start(new ProcessStartInfo("mono", $"\"{Exe}\"") { UseShellExecute = false });
-		Process opened = Process.Start(new ProcessStartInfo("mono", $"\"{Exe}\" \"{file}\"") { UseShellExecute = false });
+		Process empty = Start("");
+		Process opened = Start($"\"{file}\"");
 		try
 		{
-			string names = "";
-			for (int n = 0; n < 100 && !(names.Contains($"\"{app}\"") && names.Contains($"] {Path.GetFileName(file)} - {app}\"")); n++)
-			{
-				Thread.Sleep(200);
-				names = WindowNames();
-			}
+			string names = WaitForWindow($"\"{app}\"", $"] {Path.GetFileName(file)} - {app}\"");
 			Assert.Contains($"\"{app}\"", names);
 			Assert.Contains($"] {Path.GetFileName(file)} - {app}\"", names);
 		}
@@ -65,5 +77,31 @@ public class WaveFrontAppTests
 		timer.Dispose();
 		Assert.Equal("Creat as a copy of [0]", status);
 		Assert.False(File.Exists(copy));
+	}
+
+	/// <summary>
+	/// Job 4: File > New > Window, chosen with the keyboard, starts the program again on a copy.
+	/// </summary>
+	[Fact]
+	public void NewWindowOpensACopyInASecondWindow()
+	{
+		string file = Browser.GaussFile(), name = Path.GetFileNameWithoutExtension(file);
+		Process first = Start($"\"{file}\"");
+		try
+		{
+			WaitForWindow($"{name}.lw - ");
+			string window = Run("xdotool", $"search --name \"{name}.lw - \"").Trim();
+			Run("xdotool", $"mousemove --window {window} 40 150 click 1 sleep 0.5 key alt+f sleep 0.5 key Return sleep 0.5 key Return");
+			Assert.Contains($"] ~{name}~", WaitForWindow($"] ~{name}~"));
+		}
+		finally
+		{
+			first.Kill();
+			Run("pkill", $"-f ~{name}~");
+		}
+		string copy = Directory.GetFiles(Path.GetTempPath(), $"~{name}~*.lw").Single();
+		using LightWave lw = new LightWave().LoadLW(copy);
+		Assert.Equal(0.5, lw.get_Amplitude(32, 16), 6);
+		File.Delete(copy);
 	}
 }

@@ -31,13 +31,13 @@ public unsafe partial struct LightWave
 	public double refAngleX;
 	public double refAngleY;
 
-	public delegate void SampleFunc(float* c, int i, int j);
+	private delegate void SampleFunc(float* c, int i, int j);
 
 	private static readonly Random random = new Random();
 
 	public static bool X64 => IntPtr.Size == 8;
 
-	internal static LightWaveException Error(ErrorCode ec, string msg, [CallerLineNumber] int line = 0, [CallerFilePath] string file = "")
+	private static LightWaveException Error(ErrorCode ec, string msg, [CallerLineNumber] int line = 0, [CallerFilePath] string file = "")
 	{
 		return new LightWaveException(ec, msg, line, file);
 	}
@@ -84,27 +84,27 @@ public unsafe partial struct LightWave
 		bottom = ny;
 	}
 
-	public long Count => (long)nx * ny;
+	private long Count => (long)nx * ny;
 
-	public double Lambda => Math.PI * 2.0 / k;
+	private double Lambda => Math.PI * 2.0 / k;
 
-	public double X(int i) => (i - nx / 2) * px;
+	private double X(int i) => (i - nx / 2) * px;
 
-	public double Y(int j) => (j - ny / 2) * py;
+	private double Y(int j) => (j - ny / 2) * py;
 
 	private float* At(int i, int j) => cmp + 2 * ((long)j * nx + i);
 
 	public Complex* GetCmp(int i, int j) => (Complex*)At(i, j);
 
-	public static void Polar(float* c, double amp, double phs)
+	private static void Polar(float* c, double amp, double phs)
 	{
 		c[0] = (float)(amp * Math.Cos(phs));
 		c[1] = (float)(amp * Math.Sin(phs));
 	}
 
-	public static double Amp(float* c) => Math.Sqrt((double)c[0] * c[0] + (double)c[1] * c[1]);
+	private static double Amp(float* c) => Math.Sqrt((double)c[0] * c[0] + (double)c[1] * c[1]);
 
-	public static double Phs(float* c) => Math.Atan2(c[1], c[0]);
+	private static double Phs(float* c) => Math.Atan2(c[1], c[0]);
 
 	public double Intensity(int i, int j)
 	{
@@ -141,7 +141,7 @@ public unsafe partial struct LightWave
 	/// <summary>
 	/// Calls f for every sample, or for the samples inside the window only.
 	/// </summary>
-	public static void ForEach(LightWave* lw, bool window, SampleFunc f)
+	private static void ForEach(LightWave* lw, bool window, SampleFunc f)
 	{
 		int i0 = 0, i1 = lw->nx, j0 = 0, j1 = lw->ny;
 		if (window)
