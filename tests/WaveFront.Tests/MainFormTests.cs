@@ -41,17 +41,21 @@ public class MainFormTests
 	[Fact]
 	public void NewGaussBeamShowsInTheEmptyWindow()
 	{
-		using Browser b = new Browser();
-		Answering(() => b.ClickMenu("menuNewGaussBeam"), Ok<FormGaussBeam>(f =>
+		// One browser window at a time: Mono's ToolBar layout can spin while a dialog shows over
+		// several of them.
+		using (Browser b = new Browser())
 		{
-			Set(f, "nudNx", 64);
-			Set(f, "nudNy", 32);
-			Find<ComboBox>(f, "listUnitRx").SelectedIndex = 2;
-			Set(f, "nudRx", 8);
-		}));
-		Assert.Equal((State.Temp, "GaussBeam", 64, 32), (b.State, b.FileName, b.Wave.Nx, b.Wave.Ny));
-		Assert.Equal(1 / Math.E, b.Wave.get_Amplitude(32 + 8, 16), 5);
-		Assert.Contains("GaussBeam", b.Text);
+			Answering(() => b.ClickMenu("menuNewGaussBeam"), Ok<FormGaussBeam>(f =>
+			{
+				Set(f, "nudNx", 64);
+				Set(f, "nudNy", 32);
+				Find<ComboBox>(f, "listUnitRx").SelectedIndex = 2;
+				Set(f, "nudRx", 8);
+			}));
+			Assert.Equal((State.Temp, "GaussBeam", 64, 32), (b.State, b.FileName, b.Wave.Nx, b.Wave.Ny));
+			Assert.Equal(1 / Math.E, b.Wave.get_Amplitude(32 + 8, 16), 5);
+			Assert.Contains("GaussBeam", b.Text);
+		}
 
 		using Browser separable = new Browser();
 		Answering(() => separable.ClickMenu("menuNewGaussBeam"), Ok<FormGaussBeam>(f =>
@@ -141,19 +145,22 @@ public class MainFormTests
 			bmp.SetPixel(2, 3, Color.FromArgb(191, 191, 191));
 			bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
 		}
-		using Browser b = new Browser();
-		Answering(() => b.ClickMenu("menuImportImage"), ChooseFile(png), Ok<SelectModeDialog>(f => Find<RadioButton>(f, "radioMode1").Checked = true));
-		Assert.Equal((State.LoadImage, 8, 4), (b.State, b.Wave.Nx, b.Wave.Ny));
-		Assert.Equal(Math.PI * (2 * 191 / 255.0 - 1), b.Wave.get_Phase(2, 0), 2);
-		Assert.Equal(1, b.Wave.get_Amplitude(2, 0), 5);
-
 		string hbi = Browser.Temp(".hbi");
-		b.Wave.SaveAsHBI(hbi, Mode.PHASE);
+		using LightWave imported = new LightWave();
+		using (Browser b = new Browser())
+		{
+			Answering(() => b.ClickMenu("menuImportImage"), ChooseFile(png), Ok<SelectModeDialog>(f => Find<RadioButton>(f, "radioMode1").Checked = true));
+			Assert.Equal((State.LoadImage, 8, 4), (b.State, b.Wave.Nx, b.Wave.Ny));
+			Assert.Equal(Math.PI * (2 * 191 / 255.0 - 1), b.Wave.get_Phase(2, 0), 2);
+			Assert.Equal(1, b.Wave.get_Amplitude(2, 0), 5);
+			b.Wave.SaveAsHBI(hbi, Mode.PHASE);
+			imported.LoadHBI(hbi, Mode.PHASE);
+		}
 		using Browser dropped = new Browser();
 		DataObject data = new DataObject(DataFormats.FileDrop, new[] { hbi });
 		Answering(() => dropped.Invoke("Main_DragDrop", dropped, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)),
 			Ok<SelectModeDialog>(f => Find<RadioButton>(f, "radioMode1").Checked = true));
-		AssertSame(b.Wave, dropped.Wave, 0.02);
+		AssertSame(imported, dropped.Wave, 1e-6);
 	}
 
 	[Fact]
@@ -330,9 +337,13 @@ public class MainFormTests
 	[Fact]
 	public void ArithmeticTakesTheClipboardWaveOfTheSameSize()
 	{
-		using Browser other = Browser.Opened();
-		other.Wave.SetConstImag(1);
-		other.ClickMenu("menuCopy");
+		// Each copying window is closed before the next: Mono's ToolBar layout can spin while a
+		// message box shows over several browser windows.
+		using (Browser other = Browser.Opened())
+		{
+			other.Wave.SetConstImag(1);
+			other.ClickMenu("menuCopy");
+		}
 		using Browser b = Browser.Opened();
 		b.ClickMenu("menuAdd");
 		Assert.Equal((1f, 1f), (b.Wave.get_Pixel(32, 16).Real, b.Wave.get_Pixel(32, 16).Imag));
@@ -345,8 +356,8 @@ public class MainFormTests
 		using LightWave small = new LightWave(8, 8);
 		string file = Browser.Temp(".lw");
 		small.SaveAsLW(file);
-		using Browser smaller = Browser.Opened(file);
-		smaller.ClickMenu("menuCopy");
+		using (Browser smaller = Browser.Opened(file))
+			smaller.ClickMenu("menuCopy");
 		List<string> captions = new List<string>();
 		Answering(() => b.ClickMenu("menuMultiply"), Message(captions));
 		Clipboard.Clear();
@@ -473,7 +484,7 @@ public class MainFormTests
 	public void WaveFrontShowsAnotherProgramsWaveUntilOk()
 	{
 		LightWave lw = new LightWave(32, 16).SetGaussian(5e-6);
-		LightWaveCLR.Browser.WaveFront window = new LightWaveCLR.Browser.WaveFront(lw);
+		using LightWaveCLR.Browser.WaveFront window = new LightWaveCLR.Browser.WaveFront(lw);
 		string shown = null;
 		DialogResult result = DialogResult.None;
 		Answering(() => result = window.ShowModalDialog("Beam"), form =>
