@@ -79,6 +79,11 @@ public unsafe partial struct LightWave
 		cmp = c;
 		this.nx = nx;
 		this.ny = ny;
+		SetWindowMax();
+	}
+
+	private void SetWindowMax()
+	{
 		left = top = 0;
 		right = nx;
 		bottom = ny;
@@ -105,6 +110,12 @@ public unsafe partial struct LightWave
 	private static double Amp(float* c) => Math.Sqrt((double)c[0] * c[0] + (double)c[1] * c[1]);
 
 	private static double Phs(float* c) => Math.Atan2(c[1], c[0]);
+
+	private static void Store(float* c, NComplex v)
+	{
+		c[0] = (float)v.Real;
+		c[1] = (float)v.Imaginary;
+	}
 
 	public double Intensity(int i, int j)
 	{
@@ -146,10 +157,7 @@ public unsafe partial struct LightWave
 		int i0 = 0, i1 = lw->nx, j0 = 0, j1 = lw->ny;
 		if (window)
 		{
-			i0 = Math.Max(0, Math.Min(lw->left, lw->right));
-			i1 = Math.Min(lw->nx, Math.Max(lw->left, lw->right));
-			j0 = Math.Max(0, Math.Min(lw->top, lw->bottom));
-			j1 = Math.Min(lw->ny, Math.Max(lw->top, lw->bottom));
+			lw->GetWindow(out i0, out i1, out j0, out j1);
 		}
 		for (int j = j0; j < j1; j++)
 		{
@@ -158,6 +166,15 @@ public unsafe partial struct LightWave
 				f(lw->At(i, j), i, j);
 			}
 		}
+	}
+
+	// The window's columns [i0, i1) and rows [j0, j1), within the field.
+	private void GetWindow(out int i0, out int i1, out int j0, out int j1)
+	{
+		i0 = Math.Max(0, Math.Min(left, right));
+		i1 = Math.Min(nx, Math.Max(left, right));
+		j0 = Math.Max(0, Math.Min(top, bottom));
+		j1 = Math.Min(ny, Math.Max(top, bottom));
 	}
 
 	// ------------------------------ object ------------------------------ //
@@ -187,17 +204,16 @@ public unsafe partial struct LightWave
 	{
 		LightWave* lw = (LightWave*)Alloc(sizeof(LightWave));
 		*lw = *other;
-		lw->cmp = null;
+		long bytes = 2 * other->Count * sizeof(float);
 		try
 		{
-			lw->cmp = AllocCmp(other->nx, other->ny);
+			lw->cmp = (float*)Alloc(bytes);
 		}
 		catch
 		{
 			ML_Free(lw);
 			throw;
 		}
-		long bytes = 2 * other->Count * sizeof(float);
 		Buffer.MemoryCopy(other->cmp, lw->cmp, bytes, bytes);
 		return lw;
 	}
@@ -224,12 +240,7 @@ public unsafe partial struct LightWave
 
 	public static void ML_ClearCmp(LightWave* lw) => ForEach(lw, false, (c, i, j) => c[0] = c[1] = 0f);
 
-	public static void ML_SetWindowMax(LightWave* lw)
-	{
-		lw->left = lw->top = 0;
-		lw->right = lw->nx;
-		lw->bottom = lw->ny;
-	}
+	public static void ML_SetWindowMax(LightWave* lw) => lw->SetWindowMax();
 
 	// ----------------------------- constants ----------------------------- //
 
@@ -333,8 +344,7 @@ public unsafe partial struct LightWave
 		}
 		for (int m = 0; m < n; m++)
 		{
-			c[2 * m * stride] = (float)line[Rotate(m, n)].Real;
-			c[2 * m * stride + 1] = (float)line[Rotate(m, n)].Imaginary;
+			Store(c + 2 * m * stride, line[Rotate(m, n)]);
 		}
 	}
 
@@ -358,12 +368,7 @@ public unsafe partial struct LightWave
 	// Multiplies every sample by the complex factor m gives for its position.
 	private static void Modulate(LightWave* lw, Func<int, int, NComplex> m)
 	{
-		ForEach(lw, false, (c, i, j) =>
-		{
-			NComplex v = new NComplex(c[0], c[1]) * m(i, j);
-			c[0] = (float)v.Real;
-			c[1] = (float)v.Imaginary;
-		});
+		ForEach(lw, false, (c, i, j) => Store(c, new NComplex(c[0], c[1]) * m(i, j)));
 	}
 
 	public static void ML_FFT(LightWave* lw, int s)
@@ -462,9 +467,7 @@ public unsafe partial struct LightWave
 		ForEach(lw, false, (c, i, j) =>
 		{
 			float* o = other->At(i, j);
-			NComplex v = op(new NComplex(c[0], c[1]), new NComplex(o[0], o[1]));
-			c[0] = (float)v.Real;
-			c[1] = (float)v.Imaginary;
+			Store(c, op(new NComplex(c[0], c[1]), new NComplex(o[0], o[1])));
 		});
 	}
 

@@ -262,14 +262,16 @@ public unsafe partial struct LightWave
 			throw Error(ErrorCode.PARAMETER, $"row {j}");
 		}
 		StringBuilder text = new StringBuilder("i,x,real,imaginary,amplitude,phase,intensity\r\n");
-		ForEach(lw, true, (c, i, row) =>
+		lw->GetWindow(out int i0, out int i1, out int j0, out int j1);
+		if (j >= j0 && j < j1)
 		{
-			if (row == j)
+			for (int i = i0; i < i1; i++)
 			{
+				float* c = lw->At(i, j);
 				text.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6}",
 					i, lw->X(i), c[0], c[1], Amp(c), Phs(c), Amp(c) * Amp(c)));
 			}
-		});
+		}
 		Write(file, w => w.Write(Encoding.ASCII.GetBytes(text.ToString())));
 	}
 }

@@ -29,7 +29,7 @@ namespace LightWaveCLR.Browser
 		{
 			get
 			{
-				return current >= 0 ? entries[current].LightWave : null;
+				return LightWavePlus?.LightWave;
 			}
 		}
 
