@@ -34,7 +34,8 @@ public class Browser : MainForm
 	public static Browser Opened(string file = null)
 	{
 		Browser browser = new Browser();
-		browser.LoadFile(file ?? GaussFile());
+		// A load error's message box fails the test instead of waiting.
+		UI.Answering(() => browser.LoadFile(file ?? GaussFile()));
 		return browser;
 	}
 

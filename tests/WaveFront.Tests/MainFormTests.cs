@@ -108,8 +108,17 @@ public class MainFormTests
 		string ca = Browser.Temp(".ca");
 		Answering(() => b.ClickMenu("menuSaveAs"), ChooseFile(ca));
 		Assert.Equal((ca, State.Load), (b.FileName, b.State));
-		using LightWave back = new LightWave().LoadCA(ca);
-		AssertSame(b.Wave, back, 1e-6);
+		using (LightWave back = new LightWave().LoadCA(ca))
+			AssertSame(b.Wave, back, 1e-6);
+
+		// Save writes the format that the name's extension names, as Open reads it.
+		using (Browser opened = Browser.Opened(ca))
+		{
+			opened.Wave.SetConstAmplitude(0.75f);
+			opened.ClickMenu("menuSave");
+		}
+		using Browser again = Browser.Opened(ca);
+		Assert.Equal(0.75, again.Wave.get_Amplitude(20, 8), 6);
 	}
 
 	[Fact]
@@ -337,24 +346,24 @@ public class MainFormTests
 	[Fact]
 	public void ArithmeticTakesTheClipboardWaveOfTheSameSize()
 	{
-		// Each copying window is closed before the next: Mono's ToolBar layout can spin while a
-		// message box shows over several browser windows.
-		using (Browser other = Browser.Opened())
+		string file = Browser.Temp(".lw");
+		// Copy, then steps that each redraw the images the copy was taken from.
+		using (LightWave i = new LightWave(64, 32).SetConstReal(0).SetConstImag(1))
+			i.SaveAsLW(file);
+		using Browser b = Browser.Opened(file);
+		b.ClickMenu("menuCopy");
+		List<(float, float)> samples = new List<(float, float)>();
+		foreach (string menu in new[] { "menuMultiply", "menuAdd", "menuSubtract", "menuDivide" })
 		{
-			other.Wave.SetConstImag(1);
-			other.ClickMenu("menuCopy");
+			b.ClickMenu(menu);
+			samples.Add((b.Wave.get_Pixel(32, 16).Real, b.Wave.get_Pixel(32, 16).Imag));
 		}
-		using Browser b = Browser.Opened();
-		b.ClickMenu("menuAdd");
-		Assert.Equal((1f, 1f), (b.Wave.get_Pixel(32, 16).Real, b.Wave.get_Pixel(32, 16).Imag));
-		b.ClickMenu("menuSubtract");
-		b.ClickMenu("menuMultiply");
-		b.ClickMenu("menuDivide");
-		Assert.Equal(0.5f, b.Wave.get_Pixel(32, 16).Real, 5);
+		Assert.Equal(new[] { (-1f, 0f), (-1f, 1f), (-1f, 0f), (0f, 1f) }, samples);
 		Assert.Equal((4, "DivideBy()"), (b.Tip.UndoStack.Id, b.Tip.LightWavePlus.Text));
 
+		// Each copying window is closed before the next: Mono's ToolBar layout can spin while a
+		// message box shows over several browser windows.
 		using LightWave small = new LightWave(8, 8);
-		string file = Browser.Temp(".lw");
 		small.SaveAsLW(file);
 		using (Browser smaller = Browser.Opened(file))
 			smaller.ClickMenu("menuCopy");

@@ -2229,7 +2229,13 @@ namespace LightWaveCLR.Browser
 			BeginWait();
 			
 			try {
-				tip.LightWave.SaveAsLW(fileName);
+				String ext = Path.GetExtension(fileName);
+				if(ext == ".ca" || ext == ".de") {
+					tip.LightWave.SaveAsCA(fileName);
+				}
+				else {
+					tip.LightWave.SaveAsLW(fileName);
+				}
 			} catch (Exception except) {
 				MessageBox.Show(this, except.Message, "書き込みエラー", 
 								MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -3139,7 +3145,7 @@ namespace LightWaveCLR.Browser
 			DataObject data = new DataObject();
 			
 			setDataLightWave(data);		
-			data.SetData(tabPictures[mainTabControl.SelectedIndex].Image);
+			data.SetData(new Bitmap(tabPictures[mainTabControl.SelectedIndex].Image));
 			Clipboard.SetDataObject(data);
 		}
 		
