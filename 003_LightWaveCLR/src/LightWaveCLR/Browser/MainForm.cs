@@ -1479,6 +1479,12 @@ namespace LightWaveCLR.Browser
 			StartGUI();
 		}
 		
+		// .ca and .de files hold CA data, and all others LW; Open and Save choose by this.
+		private static bool IsCAFile(string fileName) {
+			String ext = Path.GetExtension(fileName);
+			return ext == ".ca" || ext == ".de";
+		}
+		
 		// 指定パスの LWfile を開く
 		protected internal bool LoadLW(string fileName) {
 			LightWave lw = new LightWave(32, 32);
@@ -1486,9 +1492,7 @@ namespace LightWaveCLR.Browser
 			BeginWait();
 			
 			try {
-				String ext = Path.GetExtension(fileName);
-				// .ca and .de files use the CA reader, and all others are read as LW.
-				if(ext == ".ca" || ext == ".de") {
+				if(IsCAFile(fileName)) {
 					lw.LoadCA(fileName);
 				}
 				else {
@@ -2229,8 +2233,7 @@ namespace LightWaveCLR.Browser
 			BeginWait();
 			
 			try {
-				String ext = Path.GetExtension(fileName);
-				if(ext == ".ca" || ext == ".de") {
+				if(IsCAFile(fileName)) {
 					tip.LightWave.SaveAsCA(fileName);
 				}
 				else {
