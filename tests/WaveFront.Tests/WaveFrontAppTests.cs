@@ -46,10 +46,12 @@ public class WaveFrontAppTests
 	{
 		string file = Browser.GaussFile();
 		string app = LightWave.X64 ? "WaveFront x64" : "WaveFront";
-		Process empty = Start("");
-		Process opened = Start($"\"{file}\"");
+		Process empty = Start(""), opened = null;
 		try
 		{
+			// The second starts once the first is shown, so their constructors never wipe the registry's window keys together.
+			WaitForWindow($"\"{app}\"");
+			opened = Start($"\"{file}\"");
 			string names = WaitForWindow($"\"{app}\"", $"] {Path.GetFileName(file)} - {app}\"");
 			Assert.Contains($"\"{app}\"", names);
 			Assert.Contains($"] {Path.GetFileName(file)} - {app}\"", names);
@@ -57,7 +59,7 @@ public class WaveFrontAppTests
 		finally
 		{
 			empty.Kill();
-			opened.Kill();
+			opened?.Kill();
 		}
 
 		string copy = Browser.Temp(".lw");
