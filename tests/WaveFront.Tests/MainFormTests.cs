@@ -93,8 +93,14 @@ public class MainFormTests
 
 		string ca = Path.ChangeExtension(file, ".de");
 		b.Wave.SaveAsCA(ca);
-		using Browser de = Browser.Opened(ca);
-		AssertSame(b.Wave, de.Wave, 1e-6);
+		using (Browser de = Browser.Opened(ca))
+			AssertSame(b.Wave, de.Wave, 1e-6);
+
+		// The extension's case does not matter.
+		string upper = Path.ChangeExtension(file, ".CA");
+		b.Wave.SaveAsCA(upper);
+		using Browser caps = Browser.Opened(upper);
+		AssertSame(b.Wave, caps.Wave, 1e-6);
 	}
 
 	[Fact]
@@ -198,6 +204,16 @@ public class MainFormTests
 		Assert.False(File.Exists(file));
 		Assert.Null(Registry.CurrentUser.OpenSubKey($@"SoftWare\Sample\WaveFront\Window\[{id}]"));
 		Assert.True(b.IsDisposed);
+
+		// A temporary wave saved under a name of the user's keeps that file when closed.
+		string handed = Browser.Temp(".lw");
+		File.Copy(Browser.GaussFile(), handed);
+		Browser saved = Browser.Opened(handed);
+		saved.TempMode = true;
+		string kept = Browser.Temp(".lw");
+		Answering(() => saved.ClickMenu("menuSaveAs"), ChooseFile(kept));
+		saved.Close();
+		Assert.Equal((true, false), (File.Exists(kept), File.Exists(handed)));
 	}
 
 	[Fact]

@@ -25,6 +25,9 @@ public unsafe class WaveFrontDialogTests
 		Vector v;
 		Vector* center = form[&v];
 		Assert.Equal((1.5e-3, -2e-6, -0.1, 0.5), (center->get_X(), center->get_Y(), center->get_Z(), form.Amplitude));
+		// Disposed again and again (the using too), the form frees its centre only once.
+		form.Dispose();
+		form.Dispose();
 	}
 
 	[Fact]
@@ -51,6 +54,23 @@ public unsafe class WaveFrontDialogTests
 		}));
 		Assert.True(form[&c] == &c);
 		Assert.Equal((FormSetComplexAmp.ModeType.Amp, 3.0, 3.0), (form.Mode, form.Amp, Math.Round(Math.Sqrt(c.re * c.re + c.im * c.im), 9)));
+
+		// The intensity tick left from that mode is no amplitude here; a negative intensity typed
+		// is taken as none.
+		Answering(() => form.ShowDialog(), Ok<FormSetComplexAmp>(f =>
+		{
+			Find<RadioButton>(f, "radioAmpPhase").Checked = true;
+			Find<CheckBox>(f, "checkAmp").Checked = false;
+			Find<CheckBox>(f, "checkPhase").Checked = true;
+		}));
+		Assert.Equal(FormSetComplexAmp.ModeType.Phase, form.Mode);
+		Answering(() => form.ShowDialog(), Ok<FormSetComplexAmp>(f =>
+		{
+			Find<RadioButton>(f, "radioIntenPhase").Checked = true;
+			Find<NumericUpDown>(f, "nudInten").Text = "-4";
+		}));
+		Assert.True(form[&c] == &c);
+		Assert.Equal((0.0, 0.0), (c.re, c.im));
 
 		Answering(() => form.ShowDialog(), Ok<FormSetComplexAmp>(f =>
 		{

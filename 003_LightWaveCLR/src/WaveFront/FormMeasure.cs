@@ -134,7 +134,8 @@ namespace WaveFront
             this.lblAmpMax = new Label();
             this.lblAmpAvr = new Label();
             this.lblAmpSum = new Label();
-            this.toolTip1 = new ToolTip();
+            this.components = new System.ComponentModel.Container();
+            this.toolTip1 = new ToolTip(this.components);
             this.lblIntSum = new Label();
             this.buttonOK = new Button();
             this.grpSelectedRect.SuspendLayout();

@@ -116,12 +116,17 @@ namespace WaveFront
             }
         }
 
-        private void DisposeComponents()
+        private unsafe void DisposeComponents()
         {
             if (this.components != null)
             {
                 this.components.Dispose();
             }
+            // The form owns its direction vector and its parameter dialog.
+            Module1.delete(this.norm);
+            this.norm = null;
+            if (this.formChangeParam != null)
+                this.formChangeParam.Dispose();
         }
 
         private void InitializeComponent()

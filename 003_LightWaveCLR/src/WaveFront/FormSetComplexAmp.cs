@@ -279,10 +279,10 @@ namespace WaveFront
             65536});
 			this.nudInten.Location = new System.Drawing.Point(78, 204);
 			this.nudInten.Minimum = new decimal(new int[] {
-            100,
             0,
             0,
-            -2147483648});
+            0,
+            0});
 			this.nudInten.Name = "nudInten";
 			this.nudInten.Size = new System.Drawing.Size(88, 19);
 			this.nudInten.TabIndex = 9;
@@ -430,9 +430,9 @@ namespace WaveFront
 					return ModeType.None;
 				}
 
-				// Only the box enabled by the current mode can have been ticked there, but a tick
-				// left from another mode still counts here.
-				bool ampOrInten = this.checkAmp.Checked || this.checkInten.Checked;
+				// Only the amplitude or intensity box of the current mode counts; a tick left from
+				// the other mode is ignored.
+				bool ampOrInten = this.radioAmpPhase.Checked ? this.checkAmp.Checked : this.checkInten.Checked;
 
 				if (this.checkPhase.Checked && ampOrInten)
 					return ModeType.Complex;
@@ -453,8 +453,7 @@ namespace WaveFront
 				else if (this.radioIntenPhase.Checked) {
 					decimal inten = this.nudInten.Value;
 					// Amplitude is the square root of intensity, e.g. intensity 4.0 gives
-					// amplitude 2.0. A negative intensity, which nudInten allows down to -100,
-					// gives NaN.
+					// amplitude 2.0. nudInten allows no negative intensity.
 					Util.polar(p, Math.Sqrt((double)inten), this.Phase);
 				}
 				else

@@ -366,8 +366,12 @@ namespace WaveFront
 			{
 				((IDisposable)container).Dispose();
 			}
-			// Frees the centre allocated in the constructor; this runs once, from Dispose(true).
+			// Frees the centre allocated in the constructor, and the owned parameter dialog. The
+			// pointer is cleared, so a second Dispose frees nothing.
 			Module1.delete((void*)this.center);
+			this.center = null;
+			if (this.formChangeParam != null)
+				this.formChangeParam.Dispose();
 		}
 
 		[HandleProcessCorruptedStateExceptions]

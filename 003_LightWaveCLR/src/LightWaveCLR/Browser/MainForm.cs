@@ -301,7 +301,7 @@ namespace LightWaveCLR.Browser
 				regWaveFront.DeleteValue("WinMaxId", false);
 			}
 
-			regWaveFront.CreateSubKey("Window");
+			regWaveFront.CreateSubKey("Window").Close();
 			int cnt = (int)regWaveFront.GetValue("Count", 0);
 			// A count of 0 or less means no window is registered. The per-window subkeys are wiped
 			// and the ID counter starts over at -1, so the first window gets ID 0.
@@ -317,10 +317,12 @@ namespace LightWaveCLR.Browser
 			WinId++;
 			regWaveFront.SetValue("WinMaxId", WinId);
 
+			RegistryKey regParent = regWaveFront;
 			regWaveFront = regWaveFront.CreateSubKey("Window");
+			regParent.Close();
 			// Each window registers a subkey named like "[3]". MainForm_Closing removes it again
 			// using the same format.
-			regWaveFront.CreateSubKey(String.Format("[{0}]", WinId));
+			regWaveFront.CreateSubKey(String.Format("[{0}]", WinId)).Close();
 			regWaveFront.Close();
 
 			if (LightWave.X64) {
@@ -1481,7 +1483,7 @@ namespace LightWaveCLR.Browser
 		
 		// .ca and .de files hold CA data, and all others LW; Open and Save choose by this.
 		private static bool IsCAFile(string fileName) {
-			String ext = Path.GetExtension(fileName);
+			String ext = Path.GetExtension(fileName).ToLower();
 			return ext == ".ca" || ext == ".de";
 		}
 		
@@ -1612,8 +1614,14 @@ namespace LightWaveCLR.Browser
 						}
 					}
 				}
+				bmp.Dispose();
 			} catch (LightWaveException lwE) {
 				MessageBox.Show(this, ErrMsg[(int)lwE.ErrorCode] + "\n" + lwE.Message, "読み込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				lw.Dispose();
+				return false;
+			} catch (Exception except) {
+				// A file that is no image makes new Bitmap throw.
+				MessageBox.Show(this, except.Message, "読み込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				lw.Dispose();
 				return false;
 			}
@@ -2222,6 +2230,12 @@ namespace LightWaveCLR.Browser
 					EndWait();
 				}
 				
+				// The wave is saved under the user's name now, so its temporary file goes and
+				// closing the window no longer deletes the file it names.
+				if (TempMode) {
+					File.Delete(fileName);
+					TempMode = false;
+				}
 				fileName = saveFileDialog1.FileName;
 				this.Text = Path.GetFileName(fileName) + " - " + AppName;
 				State = State.Load;
@@ -2567,21 +2581,21 @@ namespace LightWaveCLR.Browser
 			saveFileCSV.FileName = Path.GetFileNameWithoutExtension(fileName);
 
 			if (saveFileCSV.ShowDialog(this) == DialogResult.OK) {
+				Rectangle rect = tip.LightWave.Window;
 				try {
 					BeginWait();
 					
-					Rectangle rect = tip.LightWave.Window;
 					// The window is widened to the whole field only for the export and then
-					// restored, so that a full line is written without changing the user's
-					// selection.
+					// restored, even when the export fails, so that a full line is written
+					// without changing the user's selection.
 					tip.LightWave.SetWindowMax();
 					tip.LightWave.SaveAsCSV(saveFileCSV.FileName, formOneDimX.Position);
-					tip.LightWave.Window = rect;
 				} catch (Exception except) {
 					MessageBox.Show(this, except.Message, "書き込みエラー", 
 									MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				} finally {
+					tip.LightWave.Window = rect;
 					EndWait();
 				}
 			}
@@ -2838,6 +2852,8 @@ namespace LightWaveCLR.Browser
 						   oneDimCursorX.Right-1-5, oneDimCursorX.Top-3);
 				g.DrawLine(headPen, oneDimCursorX.Right-1, oneDimCursorX.Top, 
 						   oneDimCursorX.Right-1-5, oneDimCursorX.Top+3);
+				pen.Dispose();
+				headPen.Dispose();
 			}
 			
 			if(menuOneDimY.Checked) {
@@ -2867,6 +2883,8 @@ namespace LightWaveCLR.Browser
 						   oneDimCursorY.Left-3, oneDimCursorY.Top+1+5);
 				g.DrawLine(headPen, oneDimCursorY.Left, oneDimCursorY.Top+1, 
 						   oneDimCursorY.Left+3, oneDimCursorY.Top+1+5);
+				pen.Dispose();
+				headPen.Dispose();
 			}
 		}
 
@@ -3058,6 +3076,8 @@ namespace LightWaveCLR.Browser
 				}
 				break;
 			}
+			ft.Dispose();
+			sf.Dispose();
 		}
 
 		private void menuOneDimX_Click(object sender, System.EventArgs e)
@@ -3137,6 +3157,7 @@ namespace LightWaveCLR.Browser
 			try {
 				lw.LoadLW(file);
 			} catch {
+				lw.Dispose();
 				return null;
 			}
 			
@@ -3168,6 +3189,7 @@ namespace LightWaveCLR.Browser
 			// Both waves must have exactly the same Nx and Ny.
 			if (lw.Nx != other.Nx || lw.Ny != other.Ny) {
 				MessageBoxes.ArithematicsSizeErrorOK(this);
+				other.Dispose();
 				return null;
 			}
 			
@@ -3190,6 +3212,7 @@ namespace LightWaveCLR.Browser
 				tip.LightWavePlus.Text = "Add()";
 				RefreshGUI();
 			}
+			other.Dispose();
 			
 			EndWait();
 		}
@@ -3210,6 +3233,7 @@ namespace LightWaveCLR.Browser
 				tip.LightWavePlus.Text = "Subtract()";
 				RefreshGUI();
 			}
+			other.Dispose();
 			
 			EndWait();
 		}
@@ -3230,6 +3254,7 @@ namespace LightWaveCLR.Browser
 				tip.LightWavePlus.Text = "MultiplyBy()";
 				RefreshGUI();
 			}
+			other.Dispose();
 			
 			EndWait();
 		}
@@ -3250,6 +3275,7 @@ namespace LightWaveCLR.Browser
 				tip.LightWavePlus.Text = "DivideBy()";
 				RefreshGUI();
 			}
+			other.Dispose();
 			
 			EndWait();
 		}

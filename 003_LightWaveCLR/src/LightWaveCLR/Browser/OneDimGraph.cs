@@ -222,10 +222,15 @@ namespace LightWaveCLR.Browser
         public int Position
         {
             get { return position; }
-            // Setting Value raises ValueChanged, which updates both the stored position and the
-            // millimetre label. A value outside Minimum..Maximum makes NumericUpDown throw. Until
-            // the first change, position stays at -1.
-            set { numUpDownPixPos.Value = value; }
+            // Setting Value raises ValueChanged only when the value changes, so the handler is
+            // also called here to update the stored position and the millimetre label when it
+            // does not. A value outside Minimum..Maximum makes NumericUpDown throw. Until the
+            // first assignment, position stays at -1.
+            set
+            {
+                numUpDownPixPos.Value = value;
+                numUpDownPixPos_ValueChanged(this, EventArgs.Empty);
+            }
         }
 
         public int PositionMax
@@ -381,6 +386,12 @@ namespace LightWaveCLR.Browser
                     g.DrawString("-1", this.Font, size, xx, yb + 1, sft);
                     break;
             }
+            brush.Dispose();
+            pen.Dispose();
+            xpen.Dispose();
+            gpen.Dispose();
+            size.Dispose();
+            sft.Dispose();
         }
 
         private void pnlMain_Resize(object sender, System.EventArgs e)

@@ -478,6 +478,7 @@ namespace LightWaveCLR.Browser
 				linePen.DashStyle = DashStyle.Dot;
 				g.DrawLine(linePen, 0, 64, bm.Width, 64);
 				g.DrawLine(linePen, 0, 192, bm.Width, 192);
+				linePen.Dispose();
 			}
 			
 			if (g != null)
@@ -898,14 +899,14 @@ namespace LightWaveCLR.Browser
 
 			// ドラッグしている位置をイメージの範囲内に収める
 			//
-			if (pt.X > imageRect.Right)
+			if (pt.X >= imageRect.Right)
 				x=imageRect.Right-1;
 			else if (pt.X < imageRect.Left)
 				x=imageRect.Left;
 			else
 				x = pt.X;
 				
-			if (pt.Y > imageRect.Bottom)
+			if (pt.Y >= imageRect.Bottom)
 				y=imageRect.Bottom-1;
 			else if (pt.Y < imageRect.Top)
 				y=imageRect.Top;
