@@ -159,13 +159,12 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			// The native object stores the wave number k = 2π/λ in its first double, so Lambda
-			// converts both ways; for λ = 6.328E-07 m, k ≈ 9.93E+06 per metre.
-			return (Math.PI * 2.0) / *(double*)lw;
+			// The native object stores the wave number k = 2π/λ, so Lambda converts both ways; for λ = 6.328E-07 m, k ≈ 9.93E+06 per metre.
+			return (Math.PI * 2.0) / lw->k;
 		}
 		set
 		{
-			*(double*)lw = (Math.PI * 2.0) / value;
+			lw->k = (Math.PI * 2.0) / value;
 		}
 	}
 
@@ -173,11 +172,11 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			return *(double*)lw;
+			return lw->k;
 		}
 		set
 		{
-			*(double*)lw = value;
+			lw->k = value;
 		}
 	}
 
@@ -191,13 +190,13 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			return *(int*)((nint)lw + 28);
+			return lw->nx;
 		}
 		// Changing the width reinitializes the complex buffer through ML_InitCmp, so any field
 		// data held before the change should not be relied on afterwards.
 		set
 		{
-			*(int*)((nint)lw + 28) = value;
+			lw->nx = value;
 			LightWaveLib.LightWave.ML_InitCmp(lw, 0);
 		}
 	}
@@ -206,13 +205,13 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			return *(int*)((nint)lw + 32);
+			return lw->ny;
 		}
 		// As with Nx, writing Ny reinitializes the complex buffer, so set both sizes before
 		// filling the field.
 		set
 		{
-			*(int*)((nint)lw + 32) = value;
+			lw->ny = value;
 			LightWaveLib.LightWave.ML_InitCmp(lw, 0);
 		}
 	}
@@ -221,11 +220,11 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			return *(double*)((nint)lw + 8);
+			return lw->px;
 		}
 		set
 		{
-			*(double*)((nint)lw + 8) = value;
+			lw->px = value;
 		}
 	}
 
@@ -233,11 +232,11 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			return *(double*)((nint)lw + 16);
+			return lw->py;
 		}
 		set
 		{
-			*(double*)((nint)lw + 16) = value;
+			lw->py = value;
 		}
 	}
 
@@ -245,33 +244,33 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			return (ComplexForm)(*(int*)((nint)lw + 24));
+			return (ComplexForm)lw->form;
 		}
 		set
 		{
-			*(int*)((nint)lw + 24) = (int)value;
+			lw->form = (int)value;
 		}
 	}
 
 	/// <summary>
-	/// The native object keeps the window as two corner points, left/top at offsets 36 and 40 and
-	/// right/bottom at 44 and 48; width and height are rebuilt with Math.Abs so corners stored in
-	/// either order still give a non-negative size.
+	/// The native object keeps the window as two corner points, left/top and right/bottom; width
+	/// and height are rebuilt with Math.Abs so corners stored in either order still give a
+	/// non-negative size.
 	/// </summary>
 	public unsafe Rectangle Window
 	{
 		get
 		{
-			return new Rectangle(*(int*)((nint)lw + 36), *(int*)((nint)lw + 40), Math.Abs(*(int*)((nint)lw + 44) - *(int*)((nint)lw + 36)), Math.Abs(*(int*)((nint)lw + 48) - *(int*)((nint)lw + 40)));
+			return new Rectangle(lw->left, lw->top, Math.Abs(lw->right - lw->left), Math.Abs(lw->bottom - lw->top));
 		}
 		// Right and Bottom of a Rectangle are exclusive, so a window of width 10 at X = 5 stores
 		// corners 5 and 15.
 		set
 		{
-			*(int*)((nint)lw + 36) = value.Left;
-			*(int*)((nint)lw + 40) = value.Top;
-			*(int*)((nint)lw + 44) = value.Right;
-			*(int*)((nint)lw + 48) = value.Bottom;
+			lw->left = value.Left;
+			lw->top = value.Top;
+			lw->right = value.Right;
+			lw->bottom = value.Bottom;
 		}
 	}
 
@@ -424,9 +423,8 @@ public class LightWave : IDisposable
 	{
 		if (this.lw != null)
 		{
-			LightWaveLib.LightWave* ptr = this.lw;
-			LightWaveLib.LightWave.ML_Term(ptr);
-			LightWaveLib.LightWave.ML_Free(ptr);
+			LightWaveLib.LightWave.ML_Term(this.lw);
+			LightWaveLib.LightWave.ML_Free(this.lw);
 		}
 		this.lw = (LightWaveLib.LightWave*)lw;
 	}
@@ -438,9 +436,8 @@ public class LightWave : IDisposable
 	{
 		if (lw != null)
 		{
-			LightWaveLib.LightWave* ptr = lw;
-			LightWaveLib.LightWave.ML_Term(ptr);
-			LightWaveLib.LightWave.ML_Free(ptr);
+			LightWaveLib.LightWave.ML_Term(lw);
+			LightWaveLib.LightWave.ML_Free(lw);
 			lw = null;
 		}
 	}
@@ -626,7 +623,7 @@ public class LightWave : IDisposable
 	{
 		if (f < 0.0)
 		{
-			LightWaveLib.LightWave.ML_InvFourier(lw, 0.0 - f);
+			LightWaveLib.LightWave.ML_InvFourier(lw, -f);
 		}
 		else
 		{

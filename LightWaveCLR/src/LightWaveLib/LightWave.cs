@@ -8,9 +8,9 @@ using NComplex = System.Numerics.Complex;
 namespace LightWaveLib;
 
 /// <summary>
-/// The native core that LightWaveCLR.LightWave wraps: an unmanaged object whose layout
-/// LightWaveCLR.cs reads by offset (k 0, px 8, py 16, form 24, nx 28, ny 32, window corners 36 to
-/// 48), followed by the pointer to nx·ny (real, imaginary) float pairs, sample (i, j) at j·nx + i.
+/// The native core that LightWaveCLR.LightWave wraps: an unmanaged object holding k, the pitches,
+/// the form, the size and the window corners, followed by the pointer to nx·ny (real, imaginary)
+/// float pairs, sample (i, j) at j·nx + i.
 /// The window corners may be stored in either order; the window spans [min, max) on each axis.
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]
