@@ -7,7 +7,7 @@ using Xunit;
 namespace WaveFront.Tests;
 
 /// <summary>
-/// Job 30: LightWaveCLR.LightWave as a caller uses it, one test a group of members.
+/// LightWaveCLR.LightWave as a caller uses it, one test a group of members.
 /// </summary>
 public class LightWaveTests
 {

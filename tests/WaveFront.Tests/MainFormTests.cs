@@ -13,7 +13,7 @@ using static WaveFront.Tests.UI;
 namespace WaveFront.Tests;
 
 /// <summary>
-/// Jobs 2 to 29: the browser's menu handlers run on a MainForm, their dialogs answered with OK.
+/// The browser's menu handlers run on a MainForm, their dialogs answered with OK.
 /// </summary>
 public class MainFormTests
 {

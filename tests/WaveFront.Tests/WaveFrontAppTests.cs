@@ -11,7 +11,7 @@ using Xunit;
 namespace WaveFront.Tests;
 
 /// <summary>
-/// Job 1: WaveFrontApp started as a user starts it, empty, with a file, and with -t as a window
+/// WaveFrontApp started as a user starts it, empty, with a file, and with -t as a window
 /// hands a wave on to a new one.
 /// </summary>
 public class WaveFrontAppTests
@@ -82,7 +82,7 @@ public class WaveFrontAppTests
 	}
 
 	/// <summary>
-	/// Job 4: File > New > Window, chosen with the keyboard, starts the program again on a copy.
+	/// File > New > Window, chosen with the keyboard, starts the program again on a copy.
 	/// </summary>
 	[Fact]
 	public void NewWindowOpensACopyInASecondWindow()

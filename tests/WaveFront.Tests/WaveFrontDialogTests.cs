@@ -7,7 +7,7 @@ using static WaveFront.Tests.UI;
 namespace WaveFront.Tests;
 
 /// <summary>
-/// Jobs 32 to 35 and the dialogs MainForm joins: each shown and answered as a caller would.
+/// The dialogs of the WaveFront namespace: each shown and answered as a caller would.
 /// </summary>
 public unsafe class WaveFrontDialogTests
 {
