@@ -4,10 +4,8 @@ namespace WaveFront
     using System.ComponentModel;
     using System.Drawing;
     using System.Runtime.CompilerServices;
-    using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using WaveFieldLib;
-    using System.Runtime.ExceptionServices;
 
     public class FormPlaneWave : Form
     {
@@ -175,13 +173,11 @@ namespace WaveFront
             tabDirection.Controls.Add(tabAngle);
             tabDirection.Controls.Add(tabVector);
             tabDirection.Controls.Add(tabFrequency);
-            Point location = new Point(20, 15);
-            tabDirection.Location = location;
+            tabDirection.Location = new Point(20, 15);
             tabDirection.Name = "tabDirection";
             tabDirection.SelectedIndex = 0;
             tabDirection.ShowToolTips = true;
-            Size size = new Size(0xcd, 0x7e);
-            tabDirection.Size = size;
+            tabDirection.Size = new Size(205, 126);
             tabDirection.TabIndex = 0;
             tabAngle.Controls.Add(listAngleUnitY);
             tabAngle.Controls.Add(nudAngleY);
@@ -189,90 +185,60 @@ namespace WaveFront
             tabAngle.Controls.Add(listAngleUnitX);
             tabAngle.Controls.Add(nudAngleX);
             tabAngle.Controls.Add(label1);
-            location = new Point(4, 0x16);
-            tabAngle.Location = location;
+            tabAngle.Location = new Point(4, 22);
             tabAngle.Name = "tabAngle";
             tabAngle.Padding = new Padding(3);
-            size = new Size(0xc5, 100);
-            tabAngle.Size = size;
+            tabAngle.Size = new Size(197, 100);
             tabAngle.TabIndex = 0;
             tabAngle.Text = "入射角";
             tabAngle.ToolTipText = "このフィールド(サンプリング窓)に入射する平面波の入射角を指定します";
             tabAngle.UseVisualStyleBackColor = true;
             listAngleUnitY.FormattingEnabled = true;
             listAngleUnitY.Items.AddRange(new object[] { "deg", "rad", "π (rad)" });
-            location = new Point(0x76, 0x2f);
-            listAngleUnitY.Location = location;
+            listAngleUnitY.Location = new Point(118, 47);
             listAngleUnitY.MaxDropDownItems = 3;
             listAngleUnitY.Name = "listAngleUnitY";
-            size = new Size(60, 20);
-            listAngleUnitY.Size = size;
+            listAngleUnitY.Size = new Size(60, 20);
             listAngleUnitY.TabIndex = 6;
             listAngleUnitY.SelectedIndexChanged += new EventHandler(listAngleUnitY_SelectedIndexChanged);
             nudAngleY.DecimalPlaces = 1;
-            nudAngleY.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            int[] bits = new int[4];
-            bits[0] = 5;
-            decimal num = new decimal(bits);
-            nudAngleY.Increment = num;
-            location = new Point(0x34, 0x30);
-            nudAngleY.Location = location;
-            bits = new int[4];
-            bits[0] = 180;
-            num = new decimal(bits);
-            nudAngleY.Maximum = num;
-            bits = new int[] { 0xb4, 0, 0, -2147483648 };
-            decimal num1 = new decimal(bits);
-            nudAngleY.Minimum = num1;
+            nudAngleY.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudAngleY.Increment = new decimal(new int[] { 5, 0, 0, 0 });
+            nudAngleY.Location = new Point(52, 48);
+            nudAngleY.Maximum = new decimal(new int[] { 180, 0, 0, 0 });
+            nudAngleY.Minimum = new decimal(new int[] { 180, 0, 0, -2147483648 });
             nudAngleY.Name = "nudAngleY";
-            size = new Size(60, 20);
-            nudAngleY.Size = size;
+            nudAngleY.Size = new Size(60, 20);
             nudAngleY.TabIndex = 5;
             nudAngleY.TextAlign = HorizontalAlignment.Right;
             label2.AutoSize = true;
-            location = new Point(10, 0x32);
-            label2.Location = location;
+            label2.Location = new Point(10, 50);
             label2.Name = "label2";
-            size = new Size(0x24, 12);
-            label2.Size = size;
+            label2.Size = new Size(36, 12);
             label2.TabIndex = 4;
             label2.Text = "Y方向";
             listAngleUnitX.FormattingEnabled = true;
             listAngleUnitX.Items.AddRange(new object[] { "deg", "rad", "π (rad)" });
-            location = new Point(0x76, 0x10);
-            listAngleUnitX.Location = location;
+            listAngleUnitX.Location = new Point(118, 16);
             listAngleUnitX.MaxDropDownItems = 3;
             listAngleUnitX.Name = "listAngleUnitX";
-            size = new Size(60, 20);
-            listAngleUnitX.Size = size;
+            listAngleUnitX.Size = new Size(60, 20);
             listAngleUnitX.TabIndex = 3;
             listAngleUnitX.SelectedIndexChanged += new EventHandler(listAngleUnitX_SelectedIndexChanged);
             nudAngleX.DecimalPlaces = 1;
-            nudAngleX.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            bits = new int[4];
-            bits[0] = 5;
-            num = new decimal(bits);
-            nudAngleX.Increment = num;
-            location = new Point(0x34, 0x11);
-            nudAngleX.Location = location;
-            bits = new int[4];
-            bits[0] = 180;
-            num = new decimal(bits);
-            nudAngleX.Maximum = num;
-            bits = new int[] { 0xb4, 0, 0, -2147483648 };
-            num = new decimal(bits);
-            nudAngleX.Minimum = num;
+            nudAngleX.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudAngleX.Increment = new decimal(new int[] { 5, 0, 0, 0 });
+            nudAngleX.Location = new Point(52, 17);
+            nudAngleX.Maximum = new decimal(new int[] { 180, 0, 0, 0 });
+            nudAngleX.Minimum = new decimal(new int[] { 180, 0, 0, -2147483648 });
             nudAngleX.Name = "nudAngleX";
-            size = new Size(60, 20);
-            nudAngleX.Size = size;
+            nudAngleX.Size = new Size(60, 20);
             nudAngleX.TabIndex = 1;
             nudAngleX.TextAlign = HorizontalAlignment.Right;
             label1.AutoSize = true;
-            location = new Point(10, 0x13);
-            label1.Location = location;
+            label1.Location = new Point(10, 19);
             label1.Name = "label1";
-            size = new Size(0x24, 12);
-            label1.Size = size;
+            label1.Size = new Size(36, 12);
             label1.TabIndex = 0;
             label1.Text = "X方向";
             label1.Click += new EventHandler(label1_Click);
@@ -282,108 +248,66 @@ namespace WaveFront
             tabVector.Controls.Add(label9);
             tabVector.Controls.Add(nudNormZ);
             tabVector.Controls.Add(nudNormX);
-            location = new Point(4, 0x16);
-            tabVector.Location = location;
+            tabVector.Location = new Point(4, 22);
             tabVector.Name = "tabVector";
             tabVector.Padding = new Padding(3);
-            size = new Size(0xc5, 100);
-            tabVector.Size = size;
+            tabVector.Size = new Size(197, 100);
             tabVector.TabIndex = 1;
             tabVector.Text = "方向ベクトル";
             tabVector.UseVisualStyleBackColor = true;
             label7.AutoSize = true;
-            location = new Point(15, 0x10);
-            label7.Location = location;
+            label7.Location = new Point(15, 16);
             label7.Name = "label7";
-            size = new Size(0x24, 12);
-            label7.Size = size;
+            label7.Size = new Size(36, 12);
             label7.TabIndex = 0;
             label7.Text = "X方向";
             label8.AutoSize = true;
-            location = new Point(15, 0x47);
-            label8.Location = location;
+            label8.Location = new Point(15, 71);
             label8.Name = "label8";
-            size = new Size(0x24, 12);
-            label8.Size = size;
+            label8.Size = new Size(36, 12);
             label8.TabIndex = 0;
             label8.Text = "Z方向";
             nudNormY.AutoSize = true;
             nudNormY.DecimalPlaces = 3;
-            nudNormY.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            bits = new int[4];
-            bits[0] = 1;
-            bits[3] = 0x10000;
-            num = new decimal(bits);
-            nudNormY.Increment = num;
-            location = new Point(0x4f, 0x29);
-            nudNormY.Location = location;
-            bits = new int[4];
-            bits[0] = 1;
-            num = new decimal(bits);
-            nudNormY.Maximum = num;
-            bits = new int[4];
-            bits[0] = 1;
-            bits[3] = -2147483648;
-            num = new decimal(bits);
-            nudNormY.Minimum = num;
+            nudNormY.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudNormY.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
+            nudNormY.Location = new Point(79, 41);
+            nudNormY.Maximum = new decimal(new int[] { 1, 0, 0, 0 });
+            nudNormY.Minimum = new decimal(new int[] { 1, 0, 0, -2147483648 });
             nudNormY.Name = "nudNormY";
-            size = new Size(0x56, 0x15);
-            nudNormY.Size = size;
+            nudNormY.Size = new Size(86, 21);
             nudNormY.TabIndex = 11;
             nudNormY.TextAlign = HorizontalAlignment.Right;
             nudNormY.ThousandsSeparator = true;
             nudNormY.ValueChanged += new EventHandler(nudNormY_ValueChanged);
             label9.AutoSize = true;
-            location = new Point(15, 0x2c);
-            label9.Location = location;
+            label9.Location = new Point(15, 44);
             label9.Name = "label9";
-            size = new Size(0x24, 12);
-            label9.Size = size;
+            label9.Size = new Size(36, 12);
             label9.TabIndex = 0;
             label9.Text = "Y方向";
             nudNormZ.AutoSize = true;
             nudNormZ.DecimalPlaces = 3;
             nudNormZ.Enabled = false;
-            nudNormZ.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            bits = new int[4];
-            bits[0] = 1;
-            bits[3] = 0x10000;
-            num = new decimal(bits);
-            nudNormZ.Increment = num;
-            location = new Point(0x4f, 0x44);
-            nudNormZ.Location = location;
-            bits = new int[4];
-            bits[0] = 1;
-            num = new decimal(bits);
-            nudNormZ.Maximum = num;
+            nudNormZ.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudNormZ.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
+            nudNormZ.Location = new Point(79, 68);
+            nudNormZ.Maximum = new decimal(new int[] { 1, 0, 0, 0 });
             nudNormZ.Name = "nudNormZ";
-            size = new Size(0x56, 0x15);
-            nudNormZ.Size = size;
+            nudNormZ.Size = new Size(86, 21);
             nudNormZ.TabIndex = 11;
             nudNormZ.TextAlign = HorizontalAlignment.Right;
             nudNormZ.ThousandsSeparator = true;
             nudNormZ.ValueChanged += new EventHandler(nudNormZ_ValueChanged);
             nudNormX.AutoSize = true;
             nudNormX.DecimalPlaces = 3;
-            nudNormX.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            bits = new int[4];
-            bits[0] = 1;
-            bits[3] = 0x10000;
-            num = new decimal(bits);
-            nudNormX.Increment = num;
-            location = new Point(0x4f, 13);
-            nudNormX.Location = location;
-            bits = new int[4];
-            bits[0] = 10;
-            bits[3] = 0x10000;
-            num = new decimal(bits);
-            nudNormX.Maximum = num;
-            bits = new int[] { 10, 0, 0, -2147418112 };
-            num = new decimal(bits);
-            nudNormX.Minimum = num;
+            nudNormX.Font = new Font("MS UI Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudNormX.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
+            nudNormX.Location = new Point(79, 13);
+            nudNormX.Maximum = new decimal(new int[] { 10, 0, 0, 65536 });
+            nudNormX.Minimum = new decimal(new int[] { 10, 0, 0, -2147418112 });
             nudNormX.Name = "nudNormX";
-            size = new Size(0x56, 0x15);
-            nudNormX.Size = size;
+            nudNormX.Size = new Size(86, 21);
             nudNormX.TabIndex = 11;
             nudNormX.TextAlign = HorizontalAlignment.Right;
             nudNormX.ThousandsSeparator = true;
@@ -394,160 +318,107 @@ namespace WaveFront
             tabFrequency.Controls.Add(label4);
             tabFrequency.Controls.Add(nudFreqX);
             tabFrequency.Controls.Add(label3);
-            location = new Point(4, 0x16);
-            tabFrequency.Location = location;
+            tabFrequency.Location = new Point(4, 22);
             tabFrequency.Name = "tabFrequency";
             tabFrequency.Padding = new Padding(3);
-            size = new Size(0xc5, 100);
-            tabFrequency.Size = size;
+            tabFrequency.Size = new Size(197, 100);
             tabFrequency.TabIndex = 2;
             tabFrequency.Text = "空間周波数";
             tabFrequency.UseVisualStyleBackColor = true;
             listFreqUnitY.FormattingEnabled = true;
             listFreqUnitY.Items.AddRange(new object[] { "1/λ", "1/Δy", "1/μm" });
-            location = new Point(0x80, 0x33);
-            listFreqUnitY.Location = location;
+            listFreqUnitY.Location = new Point(128, 51);
             listFreqUnitY.Name = "listFreqUnitY";
-            size = new Size(0x38, 20);
-            listFreqUnitY.Size = size;
+            listFreqUnitY.Size = new Size(56, 20);
             listFreqUnitY.TabIndex = 2;
             nudFreqY.DecimalPlaces = 3;
-            nudFreqY.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            bits = new int[4];
-            bits[0] = 1;
-            bits[3] = 0x10000;
-            num = new decimal(bits);
-            nudFreqY.Increment = num;
-            location = new Point(0x30, 0x34);
-            nudFreqY.Location = location;
-            bits = new int[4];
-            bits[0] = 1;
-            num = new decimal(bits);
-            nudFreqY.Maximum = num;
-            bits = new int[] { 1, 0, 0, -2147483648 };
-            num = new decimal(bits);
-            nudFreqY.Minimum = num;
+            nudFreqY.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudFreqY.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
+            nudFreqY.Location = new Point(48, 52);
+            nudFreqY.Maximum = new decimal(new int[] { 1, 0, 0, 0 });
+            nudFreqY.Minimum = new decimal(new int[] { 1, 0, 0, -2147483648 });
             nudFreqY.Name = "nudFreqY";
-            size = new Size(0x4a, 20);
-            nudFreqY.Size = size;
+            nudFreqY.Size = new Size(74, 20);
             nudFreqY.TabIndex = 1;
             nudFreqY.TextAlign = HorizontalAlignment.Right;
             listFreqUnitX.FormattingEnabled = true;
             listFreqUnitX.Items.AddRange(new object[] { "1/λ", "1/Δx", "1/μm" });
-            location = new Point(0x80, 0x10);
-            listFreqUnitX.Location = location;
+            listFreqUnitX.Location = new Point(128, 16);
             listFreqUnitX.Name = "listFreqUnitX";
-            size = new Size(0x38, 20);
-            listFreqUnitX.Size = size;
+            listFreqUnitX.Size = new Size(56, 20);
             listFreqUnitX.TabIndex = 2;
             label4.AutoSize = true;
-            location = new Point(6, 0x36);
-            label4.Location = location;
+            label4.Location = new Point(6, 54);
             label4.Name = "label4";
-            size = new Size(0x24, 12);
-            label4.Size = size;
+            label4.Size = new Size(36, 12);
             label4.TabIndex = 0;
             label4.Text = "Y方向";
             nudFreqX.DecimalPlaces = 3;
-            nudFreqX.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            bits = new int[4];
-            bits[0] = 1;
-            bits[3] = 0x10000;
-            num = new decimal(bits);
-            nudFreqX.Increment = num;
-            location = new Point(0x30, 0x11);
-            nudFreqX.Location = location;
-            bits = new int[4];
-            bits[0] = 1;
-            num = new decimal(bits);
-            nudFreqX.Maximum = num;
-            bits = new int[] { 1, 0, 0, -2147483648 };
-            num = new decimal(bits);
-            nudFreqX.Minimum = num;
+            nudFreqX.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudFreqX.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
+            nudFreqX.Location = new Point(48, 17);
+            nudFreqX.Maximum = new decimal(new int[] { 1, 0, 0, 0 });
+            nudFreqX.Minimum = new decimal(new int[] { 1, 0, 0, -2147483648 });
             nudFreqX.Name = "nudFreqX";
-            size = new Size(0x4a, 20);
-            nudFreqX.Size = size;
+            nudFreqX.Size = new Size(74, 20);
             nudFreqX.TabIndex = 1;
             nudFreqX.TextAlign = HorizontalAlignment.Right;
             label3.AutoSize = true;
-            location = new Point(6, 0x13);
-            label3.Location = location;
+            label3.Location = new Point(6, 19);
             label3.Name = "label3";
-            size = new Size(0x24, 12);
-            label3.Size = size;
+            label3.Size = new Size(36, 12);
             label3.TabIndex = 0;
             label3.Text = "X方向";
             buttonOK.DialogResult = DialogResult.OK;
-            location = new Point(0x87, 0xd8);
-            buttonOK.Location = location;
+            buttonOK.Location = new Point(135, 216);
             buttonOK.Name = "buttonOK";
-            size = new Size(90, 0x1a);
-            buttonOK.Size = size;
+            buttonOK.Size = new Size(90, 26);
             buttonOK.TabIndex = 1;
             buttonOK.Text = "OK";
             buttonOK.UseVisualStyleBackColor = true;
             buttonCancel.DialogResult = DialogResult.Cancel;
-            location = new Point(20, 0xd8);
-            buttonCancel.Location = location;
+            buttonCancel.Location = new Point(20, 216);
             buttonCancel.Name = "buttonCancel";
-            size = new Size(90, 0x1a);
-            buttonCancel.Size = size;
+            buttonCancel.Size = new Size(90, 26);
             buttonCancel.TabIndex = 2;
             buttonCancel.Text = "キャンセル";
             buttonCancel.UseVisualStyleBackColor = true;
-            location = new Point(20, 0xae);
-            buttonParam.Location = location;
+            buttonParam.Location = new Point(20, 174);
             buttonParam.Name = "buttonParam";
-            size = new Size(0xcd, 0x18);
-            buttonParam.Size = size;
+            buttonParam.Size = new Size(205, 24);
             buttonParam.TabIndex = 3;
             buttonParam.Text = "フィールドパラメータの変更";
             buttonParam.UseVisualStyleBackColor = true;
             buttonParam.Click += new EventHandler(buttonParam_Click);
             nudPhase.DecimalPlaces = 1;
-            nudPhase.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0x80);
-            bits = new int[4];
-            bits[0] = 5;
-            num = new decimal(bits);
-            nudPhase.Increment = num;
-            location = new Point(0x4c, 0x94);
-            nudPhase.Location = location;
-            bits = new int[4];
-            bits[0] = 180;
-            num = new decimal(bits);
-            nudPhase.Maximum = num;
-            bits = new int[] { 0xb4, 0, 0, -2147483648 };
-            num = new decimal(bits);
-            nudPhase.Minimum = num;
+            nudPhase.Font = new Font("MS UI Gothic", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 128);
+            nudPhase.Increment = new decimal(new int[] { 5, 0, 0, 0 });
+            nudPhase.Location = new Point(76, 148);
+            nudPhase.Maximum = new decimal(new int[] { 180, 0, 0, 0 });
+            nudPhase.Minimum = new decimal(new int[] { 180, 0, 0, -2147483648 });
             nudPhase.Name = "nudPhase";
-            size = new Size(60, 20);
-            nudPhase.Size = size;
+            nudPhase.Size = new Size(60, 20);
             nudPhase.TabIndex = 5;
             nudPhase.TextAlign = HorizontalAlignment.Right;
             listPhaseUnit.FormattingEnabled = true;
             listPhaseUnit.Items.AddRange(new object[] { "deg", "rad", "π (rad)" });
-            location = new Point(0x8e, 0x93);
-            listPhaseUnit.Location = location;
+            listPhaseUnit.Location = new Point(142, 147);
             listPhaseUnit.MaxDropDownItems = 3;
             listPhaseUnit.Name = "listPhaseUnit";
-            size = new Size(60, 20);
-            listPhaseUnit.Size = size;
+            listPhaseUnit.Size = new Size(60, 20);
             listPhaseUnit.TabIndex = 6;
             listPhaseUnit.SelectedIndexChanged += new EventHandler(listPhaseUnit_SelectedIndexChanged);
             label5.AutoSize = true;
-            location = new Point(0x16, 150);
-            label5.Location = location;
+            label5.Location = new Point(22, 150);
             label5.Name = "label5";
-            size = new Size(0x35, 12);
-            label5.Size = size;
+            label5.Size = new Size(53, 12);
             label5.TabIndex = 7;
             label5.Text = "初期位相";
             base.AcceptButton = buttonOK;
             this.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.CancelButton = buttonCancel;
-            size = new Size(0xf3, 0x102);
-            base.ClientSize = size;
+            base.ClientSize = new Size(243, 258);
             base.ControlBox = false;
             base.Controls.Add(label5);
             base.Controls.Add(listPhaseUnit);
@@ -606,22 +477,19 @@ namespace WaveFront
         {
             // The old unit must be read before prevX is overwritten. convertAngle rescales the shown
             // value from that old unit to the newly selected one.
-            AngleUnits prevX = this.prevX;
-            Util.convertAngle(this.nudAngleX, this.listAngleUnitX, prevX);
+            Util.convertAngle(this.nudAngleX, this.listAngleUnitX, this.prevX);
             this.prevX = (AngleUnits) this.listAngleUnitX.SelectedIndex;
         }
 
         private void listAngleUnitY_SelectedIndexChanged(object sender, EventArgs e)
         {
-            AngleUnits prevY = this.prevY;
-            Util.convertAngle(this.nudAngleY, this.listAngleUnitY, prevY);
+            Util.convertAngle(this.nudAngleY, this.listAngleUnitY, this.prevY);
             this.prevY = (AngleUnits) this.listAngleUnitY.SelectedIndex;
         }
 
         private void listPhaseUnit_SelectedIndexChanged(object sender, EventArgs e)
         {
-            AngleUnits prevPhase = this.prevPhase;
-            Util.convertAngle(this.nudPhase, this.listPhaseUnit, prevPhase);
+            Util.convertAngle(this.nudPhase, this.listPhaseUnit, this.prevPhase);
             this.prevPhase = (AngleUnits) this.listPhaseUnit.SelectedIndex;
         }
 
@@ -633,10 +501,9 @@ namespace WaveFront
         {
             get
             {
-                decimal num = this.nudAngleX.Value;
                 // The list index is cast straight to AngleUnits, so the item order in the list
                 // must match the enum order.
-                Angle angle = new Angle((double) num, (AngleUnits) this.listAngleUnitX.SelectedIndex);
+                Angle angle = new Angle((double) this.nudAngleX.Value, (AngleUnits) this.listAngleUnitX.SelectedIndex);
                 return angle.Value(AngleUnits.rad);
             }
         }
@@ -645,8 +512,7 @@ namespace WaveFront
         {
             get
             {
-                decimal num = this.nudAngleY.Value;
-                Angle angle = new Angle((double) num, (AngleUnits) this.listAngleUnitY.SelectedIndex);
+                Angle angle = new Angle((double) this.nudAngleY.Value, (AngleUnits) this.listAngleUnitY.SelectedIndex);
                 return angle.Value(AngleUnits.rad);
             }
         }
@@ -655,8 +521,7 @@ namespace WaveFront
         {
             get
             {
-                decimal num = this.nudPhase.Value;
-                Angle angle = new Angle((double) num, (AngleUnits) this.listPhaseUnit.SelectedIndex);
+                Angle angle = new Angle((double) this.nudPhase.Value, (AngleUnits) this.listPhaseUnit.SelectedIndex);
                 return angle.Value(AngleUnits.rad);
             }
         }
@@ -760,8 +625,7 @@ namespace WaveFront
         /// </summary>
         private unsafe void nudNormX_ValueChanged(object sender, EventArgs e)
         {
-            decimal num = this.nudNormX.Value;
-            Module1.SetVectorX(this.norm, (double) num);
+            Module1.SetVectorX(this.norm, (double) this.nudNormX.Value);
             Module1.Normalize(this.norm);
             this.nudNormY.Value = (decimal) this.norm->get_Y();
             this.nudNormZ.Value = (decimal) this.norm->get_Z();
@@ -770,8 +634,7 @@ namespace WaveFront
 
         private unsafe void nudNormY_ValueChanged(object sender, EventArgs e)
         {
-            decimal num = this.nudNormY.Value;
-            Module1.SetVectorY(this.norm, (double) num);
+            Module1.SetVectorY(this.norm, (double) this.nudNormY.Value);
             Module1.Normalize(this.norm);
             this.nudNormX.Value = (decimal) this.norm->get_X();
             this.nudNormZ.Value = (decimal) this.norm->get_Z();
@@ -782,8 +645,7 @@ namespace WaveFront
         {
         }
 
-        [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using WaveFieldLib;
 
@@ -374,8 +372,7 @@ namespace WaveFront
 				this.formChangeParam.Dispose();
 		}
 
-		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
 			{
@@ -404,7 +401,6 @@ namespace WaveFront
 
 		public bool ChangeParamButton
 		{
-			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
 				this.buttonParam.Visible = value;
