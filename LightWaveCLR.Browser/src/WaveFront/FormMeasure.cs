@@ -7,7 +7,6 @@ namespace WaveFront
     /// <summary>
     /// 計測ウィンドウ.
     /// </summary>
-    //<MEMBER id="1">
     public class FormMeasure : Form
     {
         private System.ComponentModel.IContainer components;
@@ -27,7 +26,6 @@ namespace WaveFront
         private Label lblIntSum;
         private Button buttonOK;
 
-        //<MEMBER id="1.1">
         public FormMeasure()
         {
             InitializeComponent();
@@ -36,7 +34,6 @@ namespace WaveFront
         // ---------------------------
         //  プロパティ
         // ---------------------------
-        //<MEMBER id="1.2">
         /// <summary>
         /// 振幅最大値.
         /// </summary>
@@ -46,7 +43,6 @@ namespace WaveFront
             set { lblAmpMax.Text = string.Format("{0:F3}", value); }
         }
 
-        //<MEMBER id="1.3">
         /// <summary>
         /// 振幅平均値.
         /// </summary>
@@ -55,7 +51,6 @@ namespace WaveFront
             set { lblAmpAvr.Text = string.Format("{0:F3}", value); }
         }
 
-        //<MEMBER id="1.4">
         /// <summary>
         /// 振幅の総和.
         /// </summary>
@@ -66,7 +61,6 @@ namespace WaveFront
             set { lblAmpSum.Text = string.Format("{0,12:g4}", value); }
         }
 
-        //<MEMBER id="1.5">
         /// <summary>
         /// 光強度の総和.
         /// </summary>
@@ -75,7 +69,6 @@ namespace WaveFront
             set { lblIntSum.Text = string.Format("{0,12:g4}", value); }
         }
 
-        //<MEMBER id="1.6">
         /// <summary>
         /// 選択矩形(光強度の総和).
         /// </summary>
@@ -84,7 +77,6 @@ namespace WaveFront
             set { lblSelectedRectInt.Text = value; }
         }
 
-        //<MEMBER id="1.7">
         /// <summary>
         /// 選択矩形.
         /// </summary>
@@ -95,7 +87,6 @@ namespace WaveFront
             set { grpSelectedRect.Visible = value; }
         }
 
-        //<MEMBER id="1.8">
         /// <summary>
         /// 選択矩形(物理座標).
         /// </summary>

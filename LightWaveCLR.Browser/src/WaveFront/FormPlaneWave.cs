@@ -79,9 +79,8 @@ namespace WaveFront
                 this.wf = (FieldParam*) Module1.@new((ulong) sizeof(FieldParam));
                 *this.wf = new WaveFieldLib.FieldParam(256, 256, 1E-06, 6.328E-07);
 
-                // Allocates 24 bytes, room for three doubles, for the native direction vector. The
-                // vector starts as (0, 0, 1), which points along Z.
-                Vector* vectorPtr = (Vector*) Module1.@new(24UL);
+                // The native direction vector starts as (0, 0, 1), which points along Z.
+                Vector* vectorPtr = (Vector*) Module1.@new((ulong) sizeof(Vector));
                 bool constructed = false;
                 try
                 {

@@ -312,9 +312,8 @@ namespace WaveFront
 			try
 			{
 				this.InitializeComponent();
-				// 24 bytes holds the three doubles of a Vector. If construction throws, the
-				// finally block frees the raw block so it does not leak.
-				Vector* memory = (Vector*)Module1.@new(24uL);
+				// If construction throws, the finally block frees the raw block so it does not leak.
+				Vector* memory = (Vector*)Module1.@new((ulong)sizeof(Vector));
 				bool constructed = false;
 				Vector* newCenter;
 				try
@@ -333,7 +332,7 @@ namespace WaveFront
 				{
 					if (!constructed)
 					{
-						Module1.delete((void*)memory);
+						Module1.delete(memory);
 					}
 				}
 				this.center = newCenter;
@@ -341,9 +340,8 @@ namespace WaveFront
 				this.listUnitOrigX.SelectedIndex = 1;
 				this.listUnitOrigY.SelectedIndex = 1;
 				this.listUnitOrigZ.SelectedIndex = 1;
-				FormChangeParam changeParam = new FormChangeParam();
-				this.formChangeParam = changeParam;
-				changeParam.NormalVectorEnabled = false;
+				this.formChangeParam = new FormChangeParam();
+				this.formChangeParam.NormalVectorEnabled = false;
 				initialized = true;
 			}
 			finally
@@ -359,14 +357,13 @@ namespace WaveFront
 
 		private unsafe void ReleaseResources()
 		{
-			Container container;
-			if ((container = this.components) != null)
+			if (this.components != null)
 			{
-				((IDisposable)container).Dispose();
+				this.components.Dispose();
 			}
 			// Frees the centre allocated in the constructor, and the owned parameter dialog. The
 			// pointer is cleared, so a second Dispose frees nothing.
-			Module1.delete((void*)this.center);
+			Module1.delete(this.center);
 			this.center = null;
 			if (this.formChangeParam != null)
 				this.formChangeParam.Dispose();

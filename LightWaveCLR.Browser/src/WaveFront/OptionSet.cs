@@ -41,12 +41,12 @@ namespace WaveFront
             }
             else
             {
-                int num = Module1.GetProcessorCount();
+                int processorCount = Module1.GetProcessorCount();
                 // Two cores are left free on machines with four or more: 8 cores give 6 threads, 2
                 // cores give 1.
-                if (num >= 4)
+                if (processorCount >= 4)
                 {
-                    this.NumThreads = num - 2;
+                    this.NumThreads = processorCount - 2;
                 }
                 else
                 {
@@ -55,10 +55,9 @@ namespace WaveFront
             }
             if (key.GetValue("WavelengthPreset1") != null)
             {
-                object obj2 = key.GetValue("WavelengthPreset1");
                 // SetValue stores a double as its string, so it is parsed back with the current
                 // culture. When absent, the field stays 0.0, meaning no preset.
-                this.WavelengthPreset1 = Convert.ToDouble(obj2.ToString());
+                this.WavelengthPreset1 = Convert.ToDouble(key.GetValue("WavelengthPreset1").ToString());
             }
             key.Close();
         }
