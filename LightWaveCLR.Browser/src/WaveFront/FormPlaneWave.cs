@@ -3,7 +3,6 @@ namespace WaveFront
     using System;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
     using WaveFieldLib;
 
@@ -539,7 +538,6 @@ namespace WaveFront
         /// Writes a copy of norm into the storage the caller supplies and returns that same
         /// pointer.
         /// </summary>
-        [SpecialName]
         public unsafe Vector* get_NormVec(Vector* result)
         {
             Module1.InitVector(result, this.norm);

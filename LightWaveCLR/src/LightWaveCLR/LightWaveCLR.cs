@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using LightWaveLib;
 namespace LightWaveCLR;
 
@@ -148,7 +147,6 @@ public class LightWave : IDisposable
 
 	public static bool X64
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
 			return LightWaveLib.LightWave.X64;
@@ -159,7 +157,8 @@ public class LightWave : IDisposable
 	{
 		get
 		{
-			// The native object stores the wave number k = 2π/λ, so Lambda converts both ways; for λ = 6.328E-07 m, k ≈ 9.93E+06 per metre.
+			// The native object stores the wave number k = 2π/λ, so Lambda converts both ways;
+			// for λ = 6.328E-07 m, k ≈ 9.93E+06 per metre.
 			return (Math.PI * 2.0) / lw->k;
 		}
 		set
@@ -289,7 +288,6 @@ public class LightWave : IDisposable
 
 	public unsafe bool IsRealSpace
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
 			return lw->IsRealSpace();
@@ -298,7 +296,6 @@ public class LightWave : IDisposable
 
 	public unsafe bool IsComplexAmplitude
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
 			return lw->IsComplexAmplitude();
@@ -307,7 +304,6 @@ public class LightWave : IDisposable
 
 	public unsafe bool IsFourierSpace
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
 			return lw->IsFourierSpace();
@@ -316,7 +312,6 @@ public class LightWave : IDisposable
 
 	public unsafe bool IsSpectrum
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
 			return lw->IsSpectrum();
@@ -325,7 +320,6 @@ public class LightWave : IDisposable
 
 	public unsafe bool IsComplexForm
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
 			return lw->IsComplexForm();
@@ -334,50 +328,42 @@ public class LightWave : IDisposable
 
 	public unsafe bool IsPolarForm
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
 			return lw->IsPolarForm();
 		}
 	}
 
-	[SpecialName]
 	public unsafe double get_Amplitude(int i, int j)
 	{
 		return new Complex(lw->GetCmp(i, j)).Amplitude;
 	}
 
-	[SpecialName]
 	public unsafe void set_Amplitude(int i, int j, double amp)
 	{
 		lw->SetAmplitude(i, j, amp);
 	}
 
-	[SpecialName]
 	public unsafe Complex get_Pixel(int i, int j)
 	{
 		return new Complex(lw->GetCmp(i, j));
 	}
 
-	[SpecialName]
 	public unsafe void set_Real(int i, int j, float re)
 	{
 		lw->SetReal(i, j, re);
 	}
 
-	[SpecialName]
 	public unsafe void set_Imag(int i, int j, float im)
 	{
 		lw->SetImag(i, j, im);
 	}
 
-	[SpecialName]
 	public unsafe double get_Phase(int i, int j)
 	{
 		return new Complex(lw->GetCmp(i, j)).Phase;
 	}
 
-	[SpecialName]
 	public unsafe void set_Phase(int i, int j, double phs)
 	{
 		lw->SetPhase(i, j, phs);
