@@ -73,9 +73,9 @@ public struct Complex
 		// result lies on the real axis.
 		set
 		{
-			double num = Math.Atan2(Im, Re);
-			Re = (float)(Math.Cos(num) * value);
-			Im = (float)(Math.Sin(num) * value);
+			double phase = Math.Atan2(Im, Re);
+			Re = (float)(Math.Cos(phase) * value);
+			Im = (float)(Math.Sin(phase) * value);
 		}
 	}
 
@@ -89,9 +89,9 @@ public struct Complex
 		// is given.
 		set
 		{
-			double num = Math.Sqrt((double)Re * (double)Re + (double)Im * (double)Im);
-			Re = (float)(Math.Cos(value) * num);
-			Im = (float)(Math.Sin(value) * num);
+			double amplitude = Math.Sqrt((double)Re * (double)Re + (double)Im * (double)Im);
+			Re = (float)(Math.Cos(value) * amplitude);
+			Im = (float)(Math.Sin(value) * amplitude);
 		}
 	}
 
@@ -106,9 +106,9 @@ public struct Complex
 		set
 		{
 			value = Math.Sqrt(value);
-			double num = Math.Atan2(Im, Re);
-			Re = (float)(Math.Cos(num) * value);
-			Im = (float)(Math.Sin(num) * value);
+			double phase = Math.Atan2(Im, Re);
+			Re = (float)(Math.Cos(phase) * value);
+			Im = (float)(Math.Sin(phase) * value);
 		}
 	}
 
@@ -458,15 +458,15 @@ public class LightWave : IDisposable
 		return this;
 	}
 
-	public unsafe LightWave SetConstAmplitude(float rl)
+	public unsafe LightWave SetConstAmplitude(float amp)
 	{
-		LightWaveLib.LightWave.ML_CmpAmp(lw, rl);
+		LightWaveLib.LightWave.ML_CmpAmp(lw, amp);
 		return this;
 	}
 
-	public unsafe LightWave SetConstPhase(float im)
+	public unsafe LightWave SetConstPhase(float phs)
 	{
-		LightWaveLib.LightWave.ML_CmpPhs(lw, im);
+		LightWaveLib.LightWave.ML_CmpPhs(lw, phs);
 		return this;
 	}
 
@@ -482,15 +482,15 @@ public class LightWave : IDisposable
 		return this;
 	}
 
-	public unsafe LightWave SetConstWinAmplitude(float rl)
+	public unsafe LightWave SetConstWinAmplitude(float amp)
 	{
-		LightWaveLib.LightWave.ML_CmpWinAmp(lw, rl);
+		LightWaveLib.LightWave.ML_CmpWinAmp(lw, amp);
 		return this;
 	}
 
-	public unsafe LightWave SetConstWinPhase(float im)
+	public unsafe LightWave SetConstWinPhase(float phs)
 	{
-		LightWaveLib.LightWave.ML_CmpWinPhs(lw, im);
+		LightWaveLib.LightWave.ML_CmpWinPhs(lw, phs);
 		return this;
 	}
 
@@ -548,12 +548,12 @@ public class LightWave : IDisposable
 	/// </summary>
 	public unsafe double itox(int i)
 	{
-		return (double)(i - lw->nx / 2) * lw->px;
+		return (i - lw->nx / 2) * lw->px;
 	}
 
 	public unsafe double jtoy(int j)
 	{
-		return (double)(j - lw->ny / 2) * lw->py;
+		return (j - lw->ny / 2) * lw->py;
 	}
 
 	/// <summary>
